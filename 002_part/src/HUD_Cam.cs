@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Speed-driven lens effects on the HUD camera, which must carry a Vignetting component.
+/// </summary>
+[Serializable]
+public class HUD_Cam : MonoBehaviour
+{
+    public GameObject car;
+    private object maxBoostedSpeed;
+    private object mach1;
+
+    public virtual void Start()
+    {
+        this.maxBoostedSpeed = car.GetComponent<CarScript>().maxBoost;
+        this.mach1 = car.GetComponent<CarScript>().mach1Speed;
+    }
+
+    public virtual void FixedUpdate()
+    {
+        object vehicleSpeed = this.car.GetComponent<CarScript>().speed;
+        // Below mach1, aberration follows speed across baseAccelerated to mach1, mapped onto 0 to
+        // 12, while blur eases away.
+        if (Convert.ToSingle(vehicleSpeed) < Convert.ToSingle(this.mach1)) {
+            this.transform.GetComponent<Vignetting>().chromaticAberration = MathS.SuperLerp(0, 12, Convert.ToSingle(this.car.GetComponent<CarScript>().baseAccelerated), Convert.ToSingle(this.mach1), Convert.ToSingle(vehicleSpeed));
+            // In FixedUpdate deltaTime is the fixed step. At 0.02 s, t is 0.16, so each step
+            // closes 16% of the gap.
+            this.transform.GetComponent<Vignetting>().blur = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blur, 0, UnityEngine.Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blurSpread = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blurSpread, 0, UnityEngine.Time.deltaTime * 8);
+        }
+        else {
+            // At or above mach1, aberration fades out while blur eases toward 0.75 and spread
+            // toward 2.
+            this.transform.GetComponent<Vignetting>().chromaticAberration = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().chromaticAberration, 0, UnityEngine.Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blur = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blur, 0.75f, UnityEngine.Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blurSpread = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blurSpread, 2, UnityEngine.Time.deltaTime * 8);
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class ReloadVehicle2 : UnityEngine.MonoBehaviour
+{
+	public virtual void Update()
+	{
+		// This runs every frame, so the load is requested again on each frame it exists.
+		Application.LoadLevel("Vehicle2Scene");
+	}
+}
