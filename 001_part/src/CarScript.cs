@@ -25,7 +25,7 @@ public class CarScript : MonoBehaviour {
     /// <summary>
     /// Above this speed, braking uses the slower negativeLerp instead of negativeAccelLerp.
     /// </summary>
-    private int mach1Speed = 1200;    
+    public int mach1Speed = 1200;    
     
 	public float timeUntilNextKit;
     public float QBrecharcheTime = 10;    
@@ -38,23 +38,23 @@ public class CarScript : MonoBehaviour {
 
     private float horizontalAxis;
     private float verticalAxis;		
-    private float turnSpeed;
+    public float turnSpeed;
 
 	private Quaternion targetRotation;
 	/// <summary>
 	/// Number of stored boost kits; Update clamps it to 0..4 every frame.
 	/// </summary>
-	private int currentEXOKIT;
+	public int currentEXOKIT;
 	/// <summary>
 	/// Boost level used to index speedPercentages; bumped once per kit used and wrapped back to 0
 	/// at 5.
 	/// </summary>
 	private int counter;
 
-	private float baseAccelerated;
-	private float kit1Boost;
-	private float kit2Boost;
-	private float maxBoost;
+	public float baseAccelerated;
+	public float kit1Boost;
+	public float kit2Boost;
+	public float maxBoost;
    
     private bool receiveButtonInput = true;
     
@@ -75,9 +75,9 @@ public class CarScript : MonoBehaviour {
     public ParticleSystem leftSparks;
     public ParticleSystem rightSparks;
 
-	private bool timeIsSlowed;
-	private bool isBoosting;
-    private bool noGround;
+	public bool timeIsSlowed;
+	public bool isBoosting;
+    public bool noGround;
 
     public LayerMask groundMask;
 
@@ -86,10 +86,10 @@ public class CarScript : MonoBehaviour {
 	private bool leftBumperEnabled;
 	private bool rightBumperEnabled;
 	private bool useBumper = true;
-    private float quickBoostCoolDown = 5.0f;
-    private float quickBoostChunk;
+    public float quickBoostCoolDown = 5.0f;
+    public float quickBoostChunk;
 
-    private float EXOKITcoolDown;
+    public float EXOKITcoolDown;
   
     public float antennaeLength = 70f;
    	
@@ -106,8 +106,8 @@ public class CarScript : MonoBehaviour {
     }
 
     private float scrapetime;
-    private float scrapeLeft;
-    private float scrapeRight;
+    public float scrapeLeft;
+    public float scrapeRight;
 
     [System.Serializable]
     public class Output

@@ -69,6 +69,22 @@ public class AudioHandler : MonoBehaviour
         this.raceEndSource.volume = this.raceEndVolume;
     }
 
+    public virtual void Update()
+    {
+        // Eight equal rev bands from rest to maxBoost; speeds past maxBoost stay in band 7. Only a
+        // band whose flag is still true starts its loop, so each band change plays once.
+        float speed = this.transform.parent.GetComponent<CarScript>().speed;
+        int band = Mathf.Clamp((int)(speed / Convert.ToSingle(this.maxBoostedSpeed) * 8), 0, 7);
+        if (band == 0 && this.rPM0) { this.RPM0(); }
+        else if (band == 1 && this.rPM1) { this.RPM1(); }
+        else if (band == 2 && this.rPM2) { this.RPM2(); }
+        else if (band == 3 && this.rPM3) { this.RPM3(); }
+        else if (band == 4 && this.rPM4) { this.RPM4(); }
+        else if (band == 5 && this.rPM5) { this.RPM5(); }
+        else if (band == 6 && this.rPM6) { this.RPM6(); }
+        else if (band == 7 && this.rPM7) { this.RPM7(); }
+    }
+
     /// <summary>
     /// Each RPMn method restarts the engine loop on clip n and leaves only flag n false, which
     /// marks the band now playing. engine needs eight clips. Play rewinds the clip, so calling the
@@ -292,11 +308,13 @@ public class AudioHandler : MonoBehaviour
     public AudioClip scrapes;
 
     /// <summary>
-    /// Unity constructs the component before it applies Inspector values. tireVolume therefore
-    /// takes the initializer 0.4, not an edited tireVolumeActual.
+    /// Unity constructs the component before it applies Inspector values. tireVolume and
+    /// musicVolume therefore take the initializers 0.4 and 1, not an edited tireVolumeActual or
+    /// musicVolumeActual.
     /// </summary>
     public AudioHandler() {
         this.tireVolume = this.tireVolumeActual;
+        this.musicVolume = this.musicVolumeActual;
     }
 
     public virtual void Main()

@@ -51,7 +51,7 @@ public class MainMenuCam : MonoBehaviour
 	private float buttonControlsPosX2 = 1.15f;
 	private float buttonCreditsPosX2 = 1.15f;
 	private float buttonQuitPosX2 = 1.15f;
-	private bool toggleCamTarget;
+	public bool toggleCamTarget;
 	private int controlState;
 	private int mainMenuHover;
 	private bool repeatStop;
