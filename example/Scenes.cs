@@ -61,8 +61,9 @@ public static class Scenes
     }
 
     /// <summary>
-    /// A hover car on the vehicle layer: its input source, CarScript under settings where a third
-    /// chained kit passes mach1Speed, its particle systems, rigidbody and collider.
+    /// A hover car on the vehicle layer: its input source, CarScript under settings where one
+    /// kit's boost passes kit2Boost and then mach1Speed, its particle systems, rigidbody and
+    /// collider.
     /// </summary>
     static CarScript Car<T>(string name, string tag, float x) where T : InputManager, new()
     {
@@ -73,7 +74,7 @@ public static class Scenes
         s.moveAutomatically = true;
         s.maxSpeed = 800;
         s.minSpeed = 0;
-        s.speedPercentages = new float[] { 0, 150, 300, 500, 700 };
+        s.speedPercentages = new float[] { 0, 700, 300, 900, 1100 };
         s.timeUntilNextKit = 2;
         s.groundMask = 1 << 8;
         s.chargeUp = Particles("ChargeUp", car);
