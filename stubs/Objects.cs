@@ -43,7 +43,7 @@ namespace UnityEngine
             T c = new T();
             c.gameObject = this;
             foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance))
-                if (f.FieldType.IsClass && f.FieldType.IsSerializable && !typeof(Object).IsAssignableFrom(f.FieldType)
+                if (f.FieldType.IsClass && f.FieldType.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(f.FieldType)
                     && f.FieldType.GetConstructor(Type.EmptyTypes) != null && f.GetValue(c) == null)
                     f.SetValue(c, Activator.CreateInstance(f.FieldType));
             this.components.Add(c);
