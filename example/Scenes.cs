@@ -77,19 +77,8 @@ public static class Scenes
         s.speedPercentages = new float[] { 0, 700, 300, 900, 1100 };
         s.timeUntilNextKit = 2;
         s.groundMask = 1 << 8;
-        s.chargeUp = Particles("ChargeUp", car);
-        s.leftWheelDashPuffParticle = Particles("LeftDashPuff", car);
-        s.rightWheelDashPuffParticle = Particles("RightDashPuff", car);
-        s.flameJet1 = Particles("FlameJet1", car);
-        s.flameJet2 = Particles("FlameJet2", car);
-        s.flameJet3 = Particles("FlameJet3", car);
-        s.sparkJet = Particles("SparkJet", car);
-        s.impactPiece01 = Particles("ImpactPiece01", car);
-        s.impactPiece02 = Particles("ImpactPiece02", car);
-        s.impactPiece03 = Particles("ImpactPiece03", car);
-        s.impactPiece04 = Particles("ImpactPiece04", car);
-        s.leftSparks = Particles("LeftSparks", car);
-        s.rightSparks = Particles("RightSparks", car);
+        foreach (var field in typeof(CarScript).GetFields())
+            if (field.FieldType == typeof(ParticleSystem)) field.SetValue(s, Particles(field.Name, car));
         car.AddComponent<Rigidbody>();
         Box(car, 3, 1, 5, 9);
         return s;

@@ -58,7 +58,7 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        float playedAt = float.NegativeInfinity;
+        double playedAt = double.NegativeInfinity;
         bool playing;
         public float duration = 1f;
         public bool loop;
@@ -66,11 +66,11 @@ namespace UnityEngine
         public float emissionRate = 10f;
         public float playbackSpeed = 1f;
 
-        public void Play() { this.playing = true; this.playedAt = Time.time; }
+        public void Play() { this.playing = true; this.playedAt = Time.now; }
         public void Stop() { this.playing = false; }
 
         /// <summary>True from Play until Stop, or until duration has passed for a system that does not loop.</summary>
-        public bool isPlaying { get { return this.playing && (this.loop || Time.time - this.playedAt < this.duration / this.playbackSpeed); } }
+        public bool isPlaying { get { return this.playing && (this.loop || Time.now - this.playedAt < this.duration / this.playbackSpeed); } }
     }
 
     public class AudioClip : Object

@@ -14,16 +14,16 @@ namespace UnityEngine
         {
             public readonly MonoBehaviour target;
             public readonly string method;
-            public readonly float due;
+            public readonly double due;
 
-            public Call(MonoBehaviour target, string method, float due) { this.target = target; this.method = method; this.due = due; }
+            public Call(MonoBehaviour target, string method, double due) { this.target = target; this.method = method; this.due = due; }
         }
 
         sealed class Routine
         {
             public MonoBehaviour owner;
             public IEnumerator body;
-            public float resumeAt;
+            public double resumeAt;
             public long yieldedIn;
         }
 
@@ -212,15 +212,15 @@ namespace UnityEngine
     public static class Time
     {
         internal static float delta;
-        internal static float now;
-        internal static float sinceLevelLoad;
+        internal static double now;
+        internal static double sinceLevelLoad;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
 
         /// <summary>The scaled time of this frame, or fixedDeltaTime inside FixedUpdate.</summary>
         public static float deltaTime { get { return delta; } }
-        public static float time { get { return now; } }
-        public static float timeSinceLevelLoad { get { return sinceLevelLoad; } }
+        public static float time { get { return (float)now; } }
+        public static float timeSinceLevelLoad { get { return (float)sinceLevelLoad; } }
     }
 
     public static class Application

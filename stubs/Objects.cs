@@ -114,7 +114,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         /// <summary>Calls the method after delay seconds of scaled time.</summary>
-        public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.time + time)); }
+        public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.now + time)); }
 
         /// <summary>Runs the routine to its first yield now, and on from there in the frame loop.</summary>
         public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }

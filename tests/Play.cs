@@ -22,6 +22,14 @@ static class Play
         Engine.LoadLevel(scene);
     }
 
+    /// <summary>The race scene run to go; answers the player's car.</summary>
+    public static CarScript Race()
+    {
+        Load("RenvevikTestingScene");
+        Run("400");
+        return Get<CarScript>("VehicleHandler");
+    }
+
     public static void Run(string line) { Assert.True(Program.Run(line)); }
 
     public static T Get<T>(string name) where T : Component { return GameObject.Find(name).GetComponent<T>(); }

@@ -19,9 +19,7 @@ public class RaceTests
     [Fact]
     public void DrivingHoversSpeedsUpTurnsAndFliesTheGap()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         Play.Run("60 Trigger=-1");
         float z1 = car.transform.position.z;
         Play.Run("10 Trigger=-1");
@@ -191,9 +189,7 @@ public class RaceTests
     [Fact]
     public void OnlyThePersistentObstacleHitsOnEveryEntry()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         GameObject single = Engine.Objects.Where(o => o.name == "Obstacle").ElementAt(1);
         foreach (GameObject obstacle in new[] { single, GameObject.Find("PersistentObstacle") })
         {
@@ -237,9 +233,7 @@ public class RaceTests
     [Fact]
     public void WallsScrapeAndSlowThePlayerWithSparksOnTheNearSide()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         Play.Run("600 Trigger=-1");
         Play.Run("8 Trigger=-1 Horizontal=1");
         while (!Has(car, Scrape)) Play.Run("1 Trigger=-1");

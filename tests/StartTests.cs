@@ -7,7 +7,6 @@ using Xunit;
 /// <summary>The start's jobs: race start, HUD, kits, dashes, pause and exits, the menu, bad input.</summary>
 public class StartTests
 {
-    static CarScript Player { get { return Play.Get<CarScript>("VehicleHandler"); } }
     static string Text(string name) { return Play.Get<TextMesh>(name).text; }
     static string[] Sounds(string clip) { return Play.Log.Where(l => l.StartsWith("sound " + clip)).ToArray(); }
 
@@ -52,9 +51,7 @@ public class StartTests
     [Fact]
     public void SpeedDrivesTheHudCamerasAndEffects()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         Transform needle = GameObject.Find("HUD_Speedometer_Needle").transform;
         Transform wheel = GameObject.Find("Wheel").transform;
         Transform laser = GameObject.Find("LaserCircle").transform;
@@ -105,9 +102,7 @@ public class StartTests
     [Fact]
     public void KitsChargeShowAndBoostInSlowTime()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         Renderer bar1 = GameObject.Find("Kit_1_Charging").renderer, bar2 = GameObject.Find("Kit_2_Charging").renderer;
         Renderer piece = GameObject.Find("ExoKitPiece0").renderer;
         Assert.Equal(0, car.currentEXOKIT);
@@ -143,9 +138,7 @@ public class StartTests
     [Fact]
     public void KitRulesKeepFourAtMostAndOneBoostAtATime()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         Play.Run("600");
         Assert.Equal(4, car.currentEXOKIT);
         Assert.Equal(0, car.EXOKITcoolDown);
@@ -164,9 +157,7 @@ public class StartTests
     [Fact]
     public void SideDashesSpendAChunkAndLastAFewFrames()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("400");
-        CarScript car = Player;
+        CarScript car = Play.Race();
         Play.Run("120 Trigger=-1");
         float chunk = car.quickBoostChunk, coolDown = car.quickBoostCoolDown;
         Play.Run("1 Trigger=-1 Left_Bumper");
