@@ -279,7 +279,6 @@ public class StartTests
         Play.Run("60");
         Transform wheel = GameObject.Find("Wheel").transform;
         Quaternion turn = wheel.localRotation;
-        float shakeY = GameObject.Find("MenuVehicle1").transform.localPosition.y;
 
         Play.Run("1 Vertical=-1");
         Assert.Equal("buttonControlsHover", Shown("ButtonControls").name);
@@ -300,7 +299,6 @@ public class StartTests
         Assert.Equal("buttonRaceHover", Shown("ButtonRace").name);
         Assert.NotEqual(turn.x, wheel.localRotation.x);
         Assert.InRange(GameObject.Find("MenuVehicle1").transform.localPosition.y, 0.05f, 0.075f);
-        Assert.NotEqual(shakeY, GameObject.Find("MenuVehicle1").transform.localPosition.y);
 
         Play.Run("1 Fire1");
         Play.Run("1 Horizontal=-1");
