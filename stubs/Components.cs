@@ -126,8 +126,7 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        /// <summary>The clip last started, or null once it is stopped.</summary>
-        public string playing;
+        string playing;
 
         /// <summary>Gives the object a clip of this name and length.</summary>
         public void AddClip(string clipName, float length) { this.states[clipName] = new AnimationState { length = length }; }
@@ -148,6 +147,9 @@ namespace UnityEngine
         {
             if (this.playing == clipName) this.playing = null;
         }
+
+        /// <summary>True for the clip last started until it is stopped.</summary>
+        public bool IsPlaying(string clipName) { return this.playing == clipName; }
     }
 
     public class TextMesh : Component

@@ -45,8 +45,6 @@ namespace UnityEngine
         public static Action<string> Output = Console.WriteLine;
         /// <summary>Set by Application.Quit; the program ends after the frame.</summary>
         public static bool quitting;
-        /// <summary>The physics step, run after each FixedUpdate.</summary>
-        public static Action PhysicsStep = Physics.Step;
 
         internal static void Print(string line) { Output(line); }
 
@@ -98,7 +96,7 @@ namespace UnityEngine
                 float frameDelta = Time.delta;
                 Time.delta = Time.fixedDeltaTime;
                 foreach (MonoBehaviour b in Scripts()) if (b.enabled) SendTo(b, "FixedUpdate");
-                PhysicsStep();
+                Physics.Step();
                 Time.delta = frameDelta;
             }
             Physics.MouseDown();
