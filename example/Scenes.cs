@@ -98,27 +98,15 @@ public static class Scenes
         Car<AIManager>("CPU 3", "CPU", -24);
         Car<AIManager>("CPU 4", "CPU", 24);
 
+        // The vehicle's animation controller, its kit pieces and every clip it plays.
         Animation animation = player.AddComponent<Animation>();
-        GameObject[] kit = new GameObject[7];
-        for (int i = 0; i < kit.Length; i++) kit[i] = Show(Make("ExoKitPiece" + i, 0, 1, 10, player), Mat("exoKit"));
-        if (vehicle == 1)
-        {
-            foreach (string clip in new[] { "quickBoostLeft", "quickBoostRight", "Vehicle01EXOKit01Anim", "Vehicle01EXOKit02Anim", "Vehicle01EXOKit03Anim", "Vehicle01EXOKit04Anim" })
-                animation.AddClip(clip, 1);
-            Vehicle1AnimController anim = player.AddComponent<Vehicle1AnimController>();
-            anim.car = player;
-            anim.ExoKit01Left = kit[0]; anim.ExoKit01Right = kit[1]; anim.ExoKit02 = kit[2];
-            anim.ExoKit03Left = kit[3]; anim.ExoKit03Right = kit[4]; anim.ExoKit04Left = kit[5]; anim.ExoKit04Right = kit[6];
-        }
-        else
-        {
-            foreach (string clip in new[] { "Vehicle02_QBLeft", "Vehicle02_QBRight", "Vehicle02EXOKit01Anim", "Vehicle02EXOKit02Anim", "Vehicle02EXOKit03Anim", "Vehicle02EXOKit04Anim" })
-                animation.AddClip(clip, 1);
-            Vehicle2AnimController anim = player.AddComponent<Vehicle2AnimController>();
-            anim.car = player;
-            anim.ExoKit01 = kit[0]; anim.ExoKit02Left = kit[1]; anim.ExoKit02Right = kit[2];
-            anim.ExoKit03 = kit[3]; anim.ExoKit04Left = kit[4]; anim.ExoKit04Right = kit[5];
-        }
+        foreach (string clip in vehicle == 1 ? new[] { "quickBoostLeft", "quickBoostRight" } : new[] { "Vehicle02_QBLeft", "Vehicle02_QBRight" })
+            animation.AddClip(clip, 1);
+        for (int i = 1; i <= 4; i++) animation.AddClip("Vehicle0" + vehicle + "EXOKit0" + i + "Anim", 1);
+        MonoBehaviour anim = vehicle == 1 ? (MonoBehaviour)player.AddComponent<Vehicle1AnimController>() : player.AddComponent<Vehicle2AnimController>();
+        foreach (var field in anim.GetType().GetFields())
+            if (field.FieldType == typeof(GameObject))
+                field.SetValue(anim, field.Name == "car" ? player : Show(Make(field.Name, 0, 1, 10, player), Mat("exoKit")));
 
         // Sources and clips in the order AudioHandler reads them.
         GameObject sound = Make("AudioHandler", 0, 1, 10, player);

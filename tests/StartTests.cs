@@ -104,7 +104,7 @@ public class StartTests
     {
         CarScript car = Play.Race();
         Renderer bar1 = GameObject.Find("Kit_1_Charging").renderer, bar2 = GameObject.Find("Kit_2_Charging").renderer;
-        Renderer piece = GameObject.Find("ExoKitPiece0").renderer;
+        Renderer piece = GameObject.Find("ExoKit01Left").renderer;
         Assert.Equal(0, car.currentEXOKIT);
         Assert.Equal("kit1Charge", bar1.sharedMaterial.name);
         Assert.False(bar2.enabled);
