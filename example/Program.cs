@@ -25,7 +25,7 @@ public static class Program
     public static bool Run(string line)
     {
         string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-        int frames;
+        int frames = 0;
         var axes = new Dictionary<string, float>();
         var buttons = new List<string>();
         Vector3 mouse = Input.mousePosition;
@@ -52,7 +52,7 @@ public static class Program
         }
         Input.Set(axes, buttons);
         Input.mousePosition = mouse;
-        for (int f = int.Parse(words[0]); f > 0 && !Engine.quitting; f--) Engine.Frame();
+        for (int f = frames; f > 0 && !Engine.quitting; f--) Engine.Frame();
         return true;
     }
 

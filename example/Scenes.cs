@@ -170,8 +170,8 @@ public static class Scenes
             for (int i = 0; i < ids.Length; i++) Checkpoint(ids[i], 60 + lap * 1000 + at[i]);
         Checkpoint(0, 2060);
 
-        foreach (float z in new[] { 110, 420, 1330, 1720 }) Obstacle("Obstacle", z).AddComponent<ObjectImpactHandler>();
-        Obstacle("PersistentObstacle", 600).AddComponent<ObjectImpactHandler_Persistent>();
+        foreach (float z in new[] { 110, 420, 1330, 1720 }) Obstacle("Obstacle", z, player).AddComponent<ObjectImpactHandler>();
+        Obstacle("PersistentObstacle", 600, player).AddComponent<ObjectImpactHandler_Persistent>();
         GameObject reverse = Make("ReverseWallTrigger", 35, 1, 700);
         Box(reverse, 16, 6, 60, 0, true);
         GameObject block = Show(Make("ReverseWall", 35, 1, 735), Mat("wall"));
@@ -202,14 +202,14 @@ public static class Scenes
         o.AddComponent<positionTrigger>().id = id;
     }
 
-    static GameObject Obstacle(string name, float z)
+    static GameObject Obstacle(string name, float z, GameObject player)
     {
         GameObject o = Show(Make(name, 0, 1, z), Mat("obstacle"));
         Box(o, 4, 2, 4, 11, true);
         o.AddComponent<ParticleSystem>();
         o.AddComponent<AudioSource>();
         ObstacleTextureBlend blend = o.AddComponent<ObstacleTextureBlend>();
-        blend.car = GameObject.Find("VehicleHandler").transform;
+        blend.car = player.transform;
         blend.flyby = Clip("flyby", 2);
         return o;
     }

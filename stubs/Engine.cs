@@ -95,13 +95,13 @@ namespace UnityEngine
                 fixedBacklog -= Time.fixedDeltaTime;
                 float frameDelta = Time.delta;
                 Time.delta = Time.fixedDeltaTime;
-                foreach (MonoBehaviour b in Scripts()) if (b.enabled) SendTo(b, "FixedUpdate");
+                SendToEnabled("FixedUpdate");
                 Physics.Step();
                 Time.delta = frameDelta;
             }
             Physics.MouseDown();
 
-            foreach (MonoBehaviour b in Scripts()) if (b.enabled) SendTo(b, "Update");
+            SendToEnabled("Update");
 
             foreach (Call call in invokes.FindAll(c => c.due <= Time.now))
             {
@@ -113,7 +113,7 @@ namespace UnityEngine
                 if (r.yieldedIn < frame && r.resumeAt <= Time.now) Resume(r);
 
             labels.Clear();
-            foreach (MonoBehaviour b in Scripts()) if (b.enabled) SendTo(b, "OnGUI");
+            SendToEnabled("OnGUI");
 
             foreach (Object o in doomed) Remove(o);
             doomed.Clear();
@@ -135,6 +135,11 @@ namespace UnityEngine
                 foreach (Component c in o.components.ToArray())
                     if (c is MonoBehaviour b && !b.destroyed) list.Add(b);
             return list;
+        }
+
+        static void SendToEnabled(string message)
+        {
+            foreach (MonoBehaviour b in Scripts()) if (b.enabled) SendTo(b, message);
         }
 
         /// <summary>
