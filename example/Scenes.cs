@@ -183,7 +183,11 @@ public static class Scenes
         Box(cave, 16, 10, 100, 0, true);
         cave.AddComponent<Cave_ReverbZone>().source = sound;
         GameObject crowd = Make("Crowd", 60, 0, 60);
-        crowd.AddComponent<AudioSource>().clip = Clip("crowdCheer", 10);
+        // The crowd's source plays its loop from load, as the engine's does.
+        AudioSource cheer = crowd.AddComponent<AudioSource>();
+        cheer.clip = Clip("crowdCheer", 10);
+        cheer.loop = true;
+        cheer.Play();
         crowd.AddComponent<CrowdCheerLoop>().vehicle = player;
         Show(Make("LaserCircle", 0, 10, 400), Mat("laser")).AddComponent<LaserCircleRotate>().rotationalSpeed = 90;
         // Seen 8 right and 4 up of the view's centre at the start: Mouse=8,4.

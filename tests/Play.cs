@@ -16,7 +16,6 @@ static class Play
         Time.timeScale = 1;
         Time.fixedDeltaTime = 0.02f;
         AudioListener.volume = 1;
-        PlayerManager.amountOfRacers = 1;
         Shake.shakeInt = 0;
         MainMenuSlates.bloomOut = false;
         Engine.LoadLevel(scene);

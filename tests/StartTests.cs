@@ -61,6 +61,8 @@ public class StartTests
 
         Play.Run("300 Trigger=-1");
         Assert.InRange(car.speed, 500, 800);
+        AudioSource crowd = Play.Get<AudioSource>("Crowd");
+        Assert.True(crowd.isPlaying && !crowd.mute);
         Assert.Equal(car.speed.ToString("#"), Text("HUD_Speed"));
         Assert.Contains("Speed: " + car.speed, Engine.Labels);
         Assert.True(needle.localEulerAngles.z > 230);
@@ -84,7 +86,6 @@ public class StartTests
         // One kit's boost passes kit2Boost, where the speedometer blinks, then mach1Speed.
         Play.Run("150 Trigger=-1");
         Renderer speedText = GameObject.Find("HUD_Speed").renderer;
-        AudioSource crowd = Play.Get<AudioSource>("Crowd");
         var colours = new HashSet<string>();
         bool red = false, aberration = false;
         for (int i = 0; i < 200; i++)
@@ -206,6 +207,8 @@ public class StartTests
         Assert.Equal(new[] { "loading level ReloadVehicle1", "loading level RenvevikTestingScene" },
                      Play.Log.Where(l => l.StartsWith("loading level")).Skip(1));
         Assert.Equal(1, Time.timeScale);
+        Play.Run("400");
+        Assert.Equal("5th", Text("HUD_Position"));
 
         Play.Load("Vehicle2Scene");
         Play.Run("460");

@@ -25,6 +25,12 @@ public class PlayerManager : InputManager
 	float finalTime;
 	
 	
+	void Awake ()
+	{
+		// Static, so it is counted again for each race before the computer cars' Start.
+		amountOfRacers = 1;
+	}
+	
 	void Start () 
 	{		
 		lapsTraveledByPlayer = 0;
