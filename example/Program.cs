@@ -7,10 +7,14 @@ using UnityEngine;
 
 public static class Program
 {
+    /// <summary>What each renderer showed at the last report: its material's name, or null while hidden.</summary>
+    static readonly Dictionary<Renderer, string> pictures = new Dictionary<Renderer, string>();
+
     public static void Main(string[] args)
     {
         Scenes.Register();
         Engine.LoadLevel(args.Length > 0 ? args[0] : "MainMenu");
+        TakePictures();
         string line;
         while (!Engine.quitting && !string.IsNullOrWhiteSpace(line = Console.ReadLine()))
         {
@@ -52,7 +56,12 @@ public static class Program
         }
         Input.Set(axes, buttons);
         Input.mousePosition = mouse;
-        for (int f = frames; f > 0 && !Engine.quitting; f--) Engine.Frame();
+        for (int f = frames; f > 0 && !Engine.quitting; f--)
+        {
+            Engine.Frame();
+            // A scene loaded at the end of this frame: its renderers are taken as built.
+            if (Time.timeSinceLevelLoad == 0) TakePictures();
+        }
         return true;
     }
 
@@ -61,7 +70,7 @@ public static class Program
         return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
     }
 
-    /// <summary>The scene, the time, every shown text and the labels of the last frame.</summary>
+    /// <summary>The scene, the time, every shown text, the labels of the last frame and each renderer whose picture changed.</summary>
     public static void Report()
     {
         Console.WriteLine("== " + Application.loadedLevelName + "  time " + Time.time.ToString("0.000", CultureInfo.InvariantCulture));
@@ -71,5 +80,29 @@ public static class Program
             if (text && o.renderer && o.renderer.enabled) Console.WriteLine("text " + o.name + ": " + text.text);
         }
         foreach (string label in Engine.Labels) Console.WriteLine("label " + label);
+        Pictures(true);
+    }
+
+    static void TakePictures()
+    {
+        pictures.Clear();
+        Pictures(false);
+    }
+
+    /// <summary>
+    /// Notes what each renderer shows now, and with print says each change: shown with another
+    /// material, or hidden. The copy that renderer.material makes of its material is no change.
+    /// </summary>
+    static void Pictures(bool print)
+    {
+        foreach (GameObject o in Engine.Objects)
+        {
+            Renderer r = o.renderer;
+            if (!r) continue;
+            string now = !r.enabled ? null : r.sharedMaterial ? r.sharedMaterial.name.Replace(" (Instance)", "") : "";
+            string was;
+            if (print && pictures.TryGetValue(r, out was) && was != now) Console.WriteLine(now == null ? "hidden " + o.name : "shown " + o.name + ": " + now);
+            pictures[r] = now;
+        }
     }
 }

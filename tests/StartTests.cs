@@ -245,6 +245,21 @@ public class StartTests
     }
 
     [Fact]
+    public void TheReportSaysEachPictureThatChanged()
+    {
+        string[] reports = Start("RenvevikTestingScene", "61\n120\n340\n1 Pause\n60\n1 Pause\n").Split("== ");
+        Assert.DoesNotContain("shown", reports[0]);
+        Assert.Contains("shown Countdown: count3", reports[1]);
+        Assert.Contains("hidden PauseMenu", reports[1]);
+        Assert.Contains("shown Countdown: count2", reports[2]);
+        Assert.DoesNotContain("PauseMenu", reports[2]);
+        Assert.Contains("shown PauseMenu: pause", reports[4]);
+        Assert.DoesNotContain("shown", reports[5]);
+        Assert.Contains("hidden PauseMenu", reports[6]);
+        Assert.DoesNotContain("LightFlare", string.Concat(reports));
+    }
+
+    [Fact]
     public void AnUnreadableLineIsSaidAndSkipped()
     {
         string output = Start("MainMenu", "abc\n1 Vertical=x\n1\n\n60\n");
