@@ -98,20 +98,28 @@ public static class Scenes
         Car<AIManager>("CPU 3", "CPU", -24);
         Car<AIManager>("CPU 4", "CPU", 24);
 
-        // The vehicle's animation controller, its kit pieces and every clip it plays.
-        Animation animation = player.AddComponent<Animation>();
-        foreach (string clip in vehicle == 1 ? new[] { "quickBoostLeft", "quickBoostRight" } : new[] { "Vehicle02_QBLeft", "Vehicle02_QBRight" })
-            animation.AddClip(clip, 1);
-        for (int i = 1; i <= 4; i++) animation.AddClip("Vehicle0" + vehicle + "EXOKit0" + i + "Anim", 1);
-        MonoBehaviour anim = vehicle == 1 ? (MonoBehaviour)player.AddComponent<Vehicle1AnimController>() : player.AddComponent<Vehicle2AnimController>();
-        foreach (var field in anim.GetType().GetFields())
-            if (field.FieldType == typeof(GameObject))
-                field.SetValue(anim, field.Name == "car" ? player : Show(Make(field.Name, 0, 1, 10, player), Mat("exoKit")));
-
         // Sources and clips in the order AudioHandler reads them.
         GameObject sound = Make("AudioHandler", 0, 1, 10, player);
         for (int i = 0; i < 14; i++) sound.AddComponent<AudioSource>();
         AudioHandler audio = sound.AddComponent<AudioHandler>();
+
+        // The vehicle's animation controller beside AudioHandler, which its clips' events call: the
+        // side dashes land with QBLand and each kit attaches with KitAttach at the clip's end.
+        Animation animation = sound.AddComponent<Animation>();
+        foreach (string clip in vehicle == 1 ? new[] { "quickBoostLeft", "quickBoostRight" } : new[] { "Vehicle02_QBLeft", "Vehicle02_QBRight" })
+        {
+            animation.AddClip(clip, 1);
+            animation.AddEvent(clip, 1, "QBLand");
+        }
+        for (int i = 1; i <= 4; i++)
+        {
+            animation.AddClip("Vehicle0" + vehicle + "EXOKit0" + i + "Anim", 1);
+            animation.AddEvent("Vehicle0" + vehicle + "EXOKit0" + i + "Anim", 1, "KitAttach");
+        }
+        MonoBehaviour anim = vehicle == 1 ? (MonoBehaviour)sound.AddComponent<Vehicle1AnimController>() : sound.AddComponent<Vehicle2AnimController>();
+        foreach (var field in anim.GetType().GetFields())
+            if (field.FieldType == typeof(GameObject))
+                field.SetValue(anim, field.Name == "car" ? player : Show(Make(field.Name, 0, 1, 10, player), Mat("exoKit")));
         audio.music = Clips("music", 1, 180);
         audio.engine = Clips("engine", 8, 2);
         audio.impacts = Clips("impacts", 1);

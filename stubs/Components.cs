@@ -118,6 +118,8 @@ namespace UnityEngine
 
     public class AnimationState
     {
+        internal readonly List<(float time, string function)> events = new List<(float, string)>();
+        internal bool playing;
         public float speed = 1f;
         public float time;
         public float length;
@@ -126,30 +128,55 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-        string playing;
 
         /// <summary>Gives the object a clip of this name and length.</summary>
         public void AddClip(string clipName, float length) { this.states[clipName] = new AnimationState { length = length }; }
+
+        /// <summary>An animation event: the clip sends the function when its time passes this time going forward.</summary>
+        public void AddEvent(string clipName, float time, string functionName) { this.states[clipName].events.Add((time, functionName)); }
 
         public AnimationState this[string clipName]
         {
             get { AnimationState s; this.states.TryGetValue(clipName, out s); return s; }
         }
 
+        /// <summary>Plays the clip on from the time its state holds.</summary>
         public bool Play(string clipName)
         {
-            if (!this.states.ContainsKey(clipName)) return false;
-            this.playing = clipName;
-            return true;
+            AnimationState s = this[clipName];
+            if (s != null) s.playing = true;
+            return s != null;
         }
 
         public void Stop(string clipName)
         {
-            if (this.playing == clipName) this.playing = null;
+            AnimationState s = this[clipName];
+            if (s != null) { s.playing = false; s.time = 0; }
         }
 
-        /// <summary>True for the clip last started until it is stopped.</summary>
-        public bool IsPlaying(string clipName) { return this.playing == clipName; }
+        public bool IsPlaying(string clipName) { AnimationState s = this[clipName]; return s != null && s.playing; }
+
+        /// <summary>
+        /// Moves each playing clip on by deltaTime at its speed and sends the events it passes going
+        /// forward to the object's scripts. A clip stops at its end, or at 0 running backwards, and
+        /// goes back to 0.
+        /// </summary>
+        internal void Step()
+        {
+            foreach (AnimationState s in new List<AnimationState>(this.states.Values))
+            {
+                if (!s.playing) continue;
+                float was = s.time;
+                s.time += Time.deltaTime * s.speed;
+                foreach (var e in s.events)
+                    if (was < e.time && e.time <= s.time) Engine.Broadcast(this.gameObject, e.function);
+                if (s.speed > 0 ? s.time >= s.length : s.speed < 0 && s.time <= 0)
+                {
+                    s.playing = false;
+                    s.time = 0;
+                }
+            }
+        }
     }
 
     public class TextMesh : Component

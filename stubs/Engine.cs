@@ -1,5 +1,5 @@
-// Stand-in for the engine's player: the frame loop that calls the scripts' messages, Invoke and
-// coroutines, scene loading, time and typed input. The example registers each scene's builder
+// Stand-in for the engine's player: the frame loop that calls the scripts' messages, runs the
+// animation clips that send their events, Invoke and coroutines, scene loading, time and typed input. The example registers each scene's builder
 // and feeds the input; the console stands in for screen and speakers.
 using System;
 using System.Collections;
@@ -102,6 +102,8 @@ namespace UnityEngine
             Physics.MouseDown();
 
             SendToEnabled("Update");
+            foreach (GameObject o in objects.ToArray())
+                foreach (Animation a in o.GetComponents<Animation>()) if (a.enabled && !a.destroyed) a.Step();
 
             foreach (Call call in invokes.FindAll(c => c.due <= Time.now))
             {

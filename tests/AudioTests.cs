@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The car's sound: the engine loop by rev band, the music volume and the animation event calls.</summary>
+/// <summary>The car's sound: the engine loop by rev band, the music volume and the sounds the animation events call.</summary>
 public class AudioTests
 {
     static string[] Started(string clip) { return Play.Log.Where(l => l.StartsWith("sound " + clip)).Select(l => l.Split(' ')[1]).ToArray(); }
@@ -25,23 +25,29 @@ public class AudioTests
     }
 
     [Fact]
-    public void AnimationEventsPlayTheLandingAndKitClips()
+    public void DashLandingAndKitAttachSoundAtTheEndOfTheirClips()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("2");
+        CarScript car = Play.Race();
         AudioHandler audio = Play.Get<AudioHandler>("AudioHandler");
         audio.impactSource.pan = -1;
         audio.impactSource.panLevel = 0;
-        for (int i = 0; i < 60; i++)
-        {
-            audio.QBLand();
-            audio.KitAttach();
-        }
-        Assert.Equal(new[] { "quickBoost_4", "quickBoost_5", "quickBoost_6", "quickBoost_7" }, Started("quickBoost").Distinct().OrderBy(c => c));
-        Assert.Equal(new[] { "exoKits_6", "exoKits_7" }, Started("exoKits").Distinct().OrderBy(c => c));
+        Play.Run("60 Trigger=-1");
+        Play.Run("1 Trigger=-1 Fire3");
+        Play.Run("58 Trigger=-1");
+        Assert.Empty(Started("quickBoost"));
+        Play.Run("2 Trigger=-1");
+        Assert.Contains(Assert.Single(Started("quickBoost")), new[] { "quickBoost_4", "quickBoost_5", "quickBoost_6", "quickBoost_7" });
         Assert.Equal(0, audio.impactSource.pan);
         Assert.Equal(1, audio.impactSource.panLevel);
         Assert.Equal(audio.quickBoostLandVolume, audio.impactSource.volume);
+
+        Play.Run("240");
+        Assert.Equal(3, car.currentEXOKIT);
+        Assert.Equal(car.currentEXOKIT, Started("exoKits").Length);
+        Assert.All(Started("exoKits"), clip => Assert.Contains(clip, new[] { "exoKits_6", "exoKits_7" }));
         Assert.Equal(audio.exoKitAttachVolume, audio.exoKitSource.volume);
+        car.impact();
+        Play.Run("120");
+        Assert.Equal(3, Started("exoKits").Length);
     }
 }

@@ -163,7 +163,7 @@ public class StartTests
         float chunk = car.quickBoostChunk, coolDown = car.quickBoostCoolDown;
         Play.Run("1 Trigger=-1 Left_Bumper");
         Assert.Equal(coolDown - chunk, car.quickBoostCoolDown, 1);
-        Assert.True(Play.Get<Animation>("VehicleHandler").IsPlaying("quickBoostLeft"));
+        Assert.True(Play.Get<Animation>("AudioHandler").IsPlaying("quickBoostLeft"));
         Play.Run("8 Trigger=-1");
         float x = car.transform.position.x;
         Assert.True(x < -5);
@@ -176,7 +176,7 @@ public class StartTests
         Assert.Equal(after, car.transform.position.x, 2);
 
         Play.Run("1 Trigger=-1 Fire2");
-        Assert.True(Play.Get<Animation>("VehicleHandler").IsPlaying("quickBoostRight"));
+        Assert.True(Play.Get<Animation>("AudioHandler").IsPlaying("quickBoostRight"));
         Play.Run("12 Trigger=-1");
         Play.Run("1 Trigger=-1 Fire3");
         Play.Run("12 Trigger=-1");
