@@ -169,8 +169,9 @@ public static class Scenes
         GameObject start = Show(Make("StartGround", 0, -0.5f, 5), Mat("ground"));
         Box(start, 100, 1, 70, 0);
         Box(Show(Make("Track", 0, -0.5f, 1176), Mat("ground")), 100, 1, 2248, 8);
-        Box(Show(Make("WallLeft", -45, 1, 1135), Mat("wall")), 2, 4, 2330, 10);
-        Box(Show(Make("WallRight", 45, 1, 1135), Mat("wall")), 2, 4, 2330, 10);
+        // Walls with their inner faces at x -44 and 44, thicker and taller than a car moves in a step.
+        Box(Show(Make("WallLeft", -54, 1, 1135), Mat("wall")), 20, 20, 2330, 10);
+        Box(Show(Make("WallRight", 54, 1, 1135), Mat("wall")), 20, 20, 2330, 10);
         Box(Make("PathMarker", 0, 1, 1135), 1, 2, 2330, 12, true);
         int[] ids = { 0, 1, 50, 100, 150, 200, 283, 284 };
         int[] at = { 0, 100, 250, 400, 550, 700, 850, 950 };
@@ -180,7 +181,8 @@ public static class Scenes
 
         foreach (float z in new[] { 110, 420, 1330, 1720 }) Obstacle("Obstacle", z, player).AddComponent<ObjectImpactHandler>();
         Obstacle("PersistentObstacle", 600, player).AddComponent<ObjectImpactHandler_Persistent>();
-        GameObject reverse = Make("ReverseWallTrigger", 35, 1, 700);
+        // The trigger holds the wall with room before and after it.
+        GameObject reverse = Make("ReverseWallTrigger", 35, 1, 735);
         Box(reverse, 16, 6, 60, 0, true);
         GameObject block = Show(Make("ReverseWall", 35, 1, 735), Mat("wall"));
         Box(block, 16, 6, 2, 10);

@@ -1,6 +1,6 @@
 // Stand-in for the engine's physics: axis-aligned boxes, rays, rigidbodies that move by their
-// velocity, trigger and collision messages, and the mouse pick behind OnMouseDown. No forces,
-// gravity or contact response.
+// velocity and are kept out of solid colliders, trigger and collision messages, and the mouse pick
+// behind OnMouseDown. No forces or gravity.
 using System;
 using System.Collections.Generic;
 
@@ -126,7 +126,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Moves each rigidbody by its velocity, then sends the trigger messages to both objects
-        /// and the collision messages to the moving one.
+        /// and the collision messages to the moving one, then moves each rigidbody back out of
+        /// the solid colliders it overlaps.
         /// </summary>
         internal static void Step()
         {
@@ -164,6 +165,29 @@ namespace UnityEngine
                     }
                 }
             }
+            foreach (Rigidbody b in bodies)
+            {
+                Collider mine = b.collider;
+                if (mine == null || !mine.Active || mine.isTrigger) continue;
+                foreach (Collider other in colliders)
+                    if (other.gameObject != b.gameObject && other.Active && !other.isTrigger && mine.Overlaps(other))
+                        b.transform.position += Separation(mine, other);
+            }
+        }
+
+        /// <summary>The shortest move that takes the box out of the other: along the axis of least overlap.</summary>
+        static Vector3 Separation(Collider box, Collider other)
+        {
+            Vector3 a = box.Min, b = box.Max, c = other.Min, d = other.Max;
+            float x = Out(a.x, b.x, c.x, d.x), y = Out(a.y, b.y, c.y, d.y), z = Out(a.z, b.z, c.z, d.z);
+            if (Math.Abs(x) <= Math.Abs(y) && Math.Abs(x) <= Math.Abs(z)) return new Vector3(x, 0, 0);
+            return Math.Abs(y) <= Math.Abs(z) ? new Vector3(0, y, 0) : new Vector3(0, 0, z);
+        }
+
+        /// <summary>On one axis, the shorter way out of the other's span: down below its low end or up past its high end.</summary>
+        static float Out(float low, float high, float otherLow, float otherHigh)
+        {
+            return high - otherLow < otherHigh - low ? otherLow - high : otherHigh - low;
         }
 
         /// <summary>On the frame the left button goes down, OnMouseDown goes to the nearest collider under the mouse.</summary>

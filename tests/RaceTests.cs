@@ -231,21 +231,27 @@ public class RaceTests
     }
 
     [Fact]
-    public void WallsScrapeAndSlowThePlayerWithSparksOnTheNearSide()
+    public void WallsHoldThePlayerOnTheTrackScrapingAndSlowedWithSparksOnTheNearSide()
     {
         CarScript car = Play.Race();
         Play.Run("600 Trigger=-1");
-        Play.Run("8 Trigger=-1 Horizontal=1");
-        while (!Has(car, Scrape)) Play.Run("1 Trigger=-1");
+        Play.Run("70 Trigger=-1 Horizontal=1");
+        Assert.Equal(42.5f, car.transform.position.x, 1);
+        Assert.True(Has(car, Scrape));
         Assert.True(car.rightSparks.isPlaying);
         Assert.False(car.leftSparks.isPlaying);
         float before = car.speed;
         Play.Run("6 Trigger=-1");
         Assert.True(car.speed < before);
-        Play.Run("40 Trigger=-1 Horizontal=-1");
+        Play.Run("60 Trigger=-1 Horizontal=-1");
+        Play.Run("1 Trigger=-1 Fire3");
+        Play.Run("10 Trigger=-1");
         Assert.False(car.rightSparks.isPlaying || car.leftSparks.isPlaying);
-        Play.Run("40 Trigger=-1");
-        Assert.False(Has(car, Scrape));
+        while (!PlayerManager.endOfRace)
+        {
+            Play.Run("10 Trigger=-1");
+            Assert.InRange(car.transform.position.x, -42.5f, 42.5f);
+        }
     }
 
     [Fact]
@@ -268,24 +274,35 @@ public class RaceTests
     [Fact]
     public void TriggersBesideTheTrackAnswerThePlayerOnly()
     {
-        Play.Load("RenvevikTestingScene");
-        Play.Run("2");
-        CarScript car = Player, cpu = Computers[0];
+        CarScript car = Play.Race(), cpu = Computers[0];
         Collider wall = GameObject.Find("ReverseWall").collider;
         AudioHandler audio = Play.Get<AudioHandler>("AudioHandler");
-        Place(cpu, 35, 700);
+        Place(cpu, 35, 715);
         Place(car, -35, 900);
         Play.Run("2");
         Assert.True(wall.enabled);
         Assert.True((bool)Private(audio, "inCave"));
         Place(cpu, -35, 900);
-        Place(car, 35, 700);
+        Place(car, 35, 715);
         Play.Run("2");
         Assert.False(wall.enabled);
         Assert.False((bool)Private(audio, "inCave"));
         Place(car, 0, 500);
         Play.Run("2");
         Assert.True(wall.enabled);
+
+        // Along the reverse wall's lane the player goes through it, and a computer car is held.
+        Play.Run("300 Trigger=-1");
+        Place(car, 35, 650);
+        Play.Run("100 Trigger=-1");
+        Assert.True(car.transform.position.z > 740);
+        Assert.Equal(35, car.transform.position.x, 1);
+        Place(car, 0, 1300);
+        Place(cpu, 35, 726);
+        cpu.transform.rotation = Quaternion.identity;
+        Play.Run("10 Trigger=-1");
+        Assert.Equal(731.5f, cpu.transform.position.z, 1);
+        Assert.True(Has(cpu, Scrape));
     }
 
     [Fact]

@@ -82,6 +82,7 @@ public class StartTests
         Assert.Equal(0, flare.GetColor("_TintColor").a);
         Play.Run("30 Trigger=-1 Horizontal=1");
         Assert.Equal(10, GameObject.Find("HUD").transform.localEulerAngles.z, 1);
+        Play.Run("30 Trigger=-1 Horizontal=-1");
 
         // One kit's boost passes kit2Boost, where the speedometer blinks, then mach1Speed.
         Play.Run("150 Trigger=-1");
