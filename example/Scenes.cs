@@ -113,8 +113,9 @@ public static class Scenes
         }
         for (int i = 1; i <= 4; i++)
         {
-            animation.AddClip("Vehicle0" + vehicle + "EXOKit0" + i + "Anim", 1);
-            animation.AddEvent("Vehicle0" + vehicle + "EXOKit0" + i + "Anim", 1, "KitAttach");
+            string kit = "Vehicle0" + vehicle + "EXOKit0" + i + "Anim";
+            animation.AddClip(kit, 1);
+            animation.AddEvent(kit, 1, "KitAttach");
         }
         MonoBehaviour anim = vehicle == 1 ? (MonoBehaviour)sound.AddComponent<Vehicle1AnimController>() : sound.AddComponent<Vehicle2AnimController>();
         foreach (var field in anim.GetType().GetFields())

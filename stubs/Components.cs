@@ -163,13 +163,13 @@ namespace UnityEngine
         /// </summary>
         internal void Step()
         {
-            foreach (AnimationState s in new List<AnimationState>(this.states.Values))
+            foreach (AnimationState s in this.states.Values)
             {
                 if (!s.playing) continue;
                 float was = s.time;
                 s.time += Time.deltaTime * s.speed;
                 foreach (var e in s.events)
-                    if (was < e.time && e.time <= s.time) Engine.Broadcast(this.gameObject, e.function);
+                    if (was < e.time && e.time <= s.time) this.gameObject.SendMessage(e.function);
                 if (s.speed > 0 ? s.time >= s.length : s.speed < 0 && s.time <= 0)
                 {
                     s.playing = false;
