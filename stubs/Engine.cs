@@ -1,6 +1,7 @@
 // Stand-in for the engine's player: the frame loop that calls the scripts' messages, runs the
-// animation clips that send their events, Invoke and coroutines, scene loading, time and typed input. The example registers each scene's builder
-// and feeds the input; the console stands in for screen and speakers.
+// animation clips that send their events, Invoke and coroutines, scene loading, time and typed
+// input. The example registers each scene's builder and feeds the input; the console stands in
+// for screen and speakers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
