@@ -116,6 +116,9 @@ namespace UnityEngine
         /// <summary>Calls the method after delay seconds of scaled time.</summary>
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Call(this, methodName, Time.now + time)); }
 
+        /// <summary>Drops this script's pending calls of the method.</summary>
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(c => c.target == this && c.method == methodName); }
+
         /// <summary>Runs the routine to its first yield now, and on from there in the frame loop.</summary>
         public void StartCoroutine(IEnumerator routine) { Engine.StartCoroutine(this, routine); }
     }

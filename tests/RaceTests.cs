@@ -112,7 +112,7 @@ public class RaceTests
             ai.myLastCheckpoint = id;
             Play.Run("1");
         }
-        Assert.Equal(2, Private(ai, "lapsTraveled"));
+        Assert.Equal(1, Private(ai, "lapsTraveled"));
 
         foreach (int id in new[] { 284, 0, 1, 0, 283, 150, 0 })
         {
@@ -151,6 +151,16 @@ public class RaceTests
         Place(cpus[1], 40, cpus[1].transform.position.z);
         Play.Run("2 Trigger=-1");
         Assert.True(cpus[1].GetComponent<AIManager>().horizontalAxis < -0.5f);
+
+        // Behind a car, past the walls' end, the computer steers the same whatever the player holds.
+        Place(cpus[0], 0, 2400);
+        Place(cpus[1], 0, 2420);
+        cpus[0].transform.rotation = cpus[1].transform.rotation = Quaternion.identity;
+        Play.Run("2 Trigger=-1 Horizontal=1");
+        Assert.True(cpus[0].output.frontVehicle);
+        float steer = left.horizontalAxis;
+        Play.Run("2 Trigger=-1 Horizontal=-1");
+        Assert.Equal(steer, left.horizontalAxis, 3);
     }
 
     [Fact]

@@ -73,6 +73,11 @@ public class StartTests
         Assert.InRange(cam.GetComponent<SmoothFollow_Camera>().distance, 4, 9);
         Transform chassis = GameObject.Find("Chassis").transform;
         Assert.InRange(car.transform.position.z - chassis.position.z, 0, 3);
+        // Lifted clear of the ground, the car hovers there; the chassis eases up after it.
+        car.transform.position += Vector3.up * 3;
+        Play.Run("1 Trigger=-1");
+        Assert.InRange(chassis.position.y, 0, 1);
+        car.transform.position -= Vector3.up * 3;
         Transform horizon = GameObject.Find("HorizonFlare").transform;
         Assert.Equal(car.transform.TransformPoint(0, 20, 300).z, horizon.position.z, 1);
         Assert.True(Vector3.Dot(horizon.forward, (cam.transform.position - horizon.position).normalized) > 0.99f);
@@ -208,6 +213,7 @@ public class StartTests
         Assert.Equal(new[] { "loading level ReloadVehicle1", "loading level RenvevikTestingScene" },
                      Play.Log.Where(l => l.StartsWith("loading level")).Skip(1));
         Assert.Equal(1, Time.timeScale);
+        Assert.Equal(1, AudioListener.volume);
         Play.Run("400");
         Assert.Equal("5th", Text("HUD_Position"));
 
@@ -223,6 +229,7 @@ public class StartTests
         Play.Run("1 Pause");
         Play.Run("1 PadHorizontal=1");
         Assert.Equal("MainMenu", Application.loadedLevelName);
+        Assert.Equal(1, AudioListener.volume);
     }
 
     [Fact]

@@ -121,7 +121,7 @@ public class AIManager : InputManager {
             }
         }
 
-        // A lap counts when checkpoint 0 follows checkpoint 284 or 1.
+        // A lap counts when checkpoint 0 follows checkpoint 284; checkpoint 1 closes the gate.
         if (!gate && myLastCheckpoint == 284)
         {
             gate = true;
@@ -135,7 +135,7 @@ public class AIManager : InputManager {
 
         if(myLastCheckpoint == 1)
         {
-            gate = true;
+            gate = false;
         }
 
         if (myLastCheckpoint > PlayerManager.lastPlayerCheckpoint)
@@ -157,10 +157,10 @@ public class AIManager : InputManager {
 
         base.Update();
 
-        // With a vehicle ahead the AI takes the Horizontal axis.
+        // With a vehicle ahead the AI swerves out to the side of the path it is on.
         if (car.output.frontVehicle)
         {
-            p_horizontalAxis = Input.GetAxis("Horizontal");
+            if (onTheRight) { goRight(); } else { goLeft(); }
         }
 
         p_gasAxis = AIspeedTarget;

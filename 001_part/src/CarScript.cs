@@ -265,7 +265,7 @@ public class CarScript : MonoBehaviour {
 
             // Steering right or dashing right puffs the right wheel, and the same on the left
             // below.
-            if (horizontalAxis <= -1 || rightBumperEnabled)
+            if (horizontalAxis >= 1 || rightBumperEnabled)
             {
                     rightWheelDashPuffParticle.enableEmission = true;                    
             }
@@ -274,7 +274,7 @@ public class CarScript : MonoBehaviour {
                     rightWheelDashPuffParticle.enableEmission = false;                                  
             }
 
-            if (horizontalAxis >= 1 || leftBumperEnabled)
+            if (horizontalAxis <= -1 || leftBumperEnabled)
             {
                 leftWheelDashPuffParticle.enableEmission = true;                    
             }

@@ -33,7 +33,7 @@ public class SmoothVehicleChassis : MonoBehaviour {
 		oldRotation = interRotation;
 		
 
-		transform.position = new Vector3(target.position.x, Mathf.SmoothStep(currentHeight, targetHeight, Time.time * heightDamping), target.position.z);
+		transform.position = new Vector3(target.position.x, Mathf.SmoothStep(currentHeight, targetHeight, Time.deltaTime * heightDamping), target.position.z);
 		
 		transform.rotation = interRotation;
 	}

@@ -76,6 +76,8 @@ public class Vehicle1AnimController : MonoBehaviour
 		if ((currentKitLevel == 1) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			// A rise within a second of losing this kit keeps its pieces shown.
+			CancelInvoke("LoseKitLayer1");
 			
 			this.animation["Vehicle01EXOKit01Anim"].speed = 1;
 			this.animation.Play("Vehicle01EXOKit01Anim");
@@ -85,6 +87,7 @@ public class Vehicle1AnimController : MonoBehaviour
 		else if ((currentKitLevel == 2) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			CancelInvoke("LoseKitLayer2");
 			
 			this.animation["Vehicle01EXOKit02Anim"].speed = 1.5f;
 			this.animation.Play("Vehicle01EXOKit02Anim");
@@ -93,6 +96,7 @@ public class Vehicle1AnimController : MonoBehaviour
 		else if ((currentKitLevel == 3) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			CancelInvoke("LoseKitLayer3");
 			
 			this.animation["Vehicle01EXOKit03Anim"].speed = 1.25f;
 			this.animation.Play("Vehicle01EXOKit03Anim");
@@ -102,6 +106,7 @@ public class Vehicle1AnimController : MonoBehaviour
 		else if ((currentKitLevel == 4) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			CancelInvoke("LoseKitLayer4");
 			
 			this.animation["Vehicle01EXOKit04Anim"].speed = 1.5f;
 			this.animation.Play("Vehicle01EXOKit04Anim");

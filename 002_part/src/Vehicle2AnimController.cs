@@ -79,6 +79,8 @@ public class Vehicle2AnimController : MonoBehaviour
 		if ((currentKitLevel == 1) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			// A rise within a second of losing this kit keeps its pieces shown.
+			CancelInvoke("LoseKitLayer1");
 			
 			this.animation["Vehicle02EXOKit01Anim"].speed = 0.25f;
 			this.animation.Play("Vehicle02EXOKit01Anim");
@@ -87,6 +89,7 @@ public class Vehicle2AnimController : MonoBehaviour
 		else if ((currentKitLevel == 2) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			CancelInvoke("LoseKitLayer2");
 			
 			this.animation["Vehicle02EXOKit02Anim"].speed = 1.25f;
 			this.animation.Play("Vehicle02EXOKit02Anim");
@@ -96,6 +99,7 @@ public class Vehicle2AnimController : MonoBehaviour
 		else if ((currentKitLevel == 3) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			CancelInvoke("LoseKitLayer3");
 			
 			this.animation["Vehicle02EXOKit03Anim"].speed = 0.75f;
 			this.animation.Play("Vehicle02EXOKit03Anim");
@@ -104,6 +108,7 @@ public class Vehicle2AnimController : MonoBehaviour
 		else if ((currentKitLevel == 4) && (currentKitLevel > lastExoKit))
 		{
 			lastExoKit = currentKitLevel;
+			CancelInvoke("LoseKitLayer4");
 			
 			this.animation["Vehicle02EXOKit04Anim"].speed = 1.25f;
 			this.animation.Play("Vehicle02EXOKit04Anim");

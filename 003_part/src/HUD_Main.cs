@@ -249,9 +249,9 @@ public class HUD_Main : MonoBehaviour
                                                                    "positionOfPlayer");
         object lapsTraveled = UnityRuntimeServices.GetProperty(this.car.GetComponent("PlayerManager"),
                                                                "lapsTraveledByPlayer");
-        // While the race runs, the live race time is shown. Afterwards the frozen copy is shown,
-        // so the display stops even if raceTime keeps counting.
-        if (!endOfRace)
+        // While the race runs, the live race time is shown. Once the result screen has copied it,
+        // the frozen copy is shown, so the display stops even if raceTime keeps counting.
+        if (!endOfRace || !this.raceEndCap)
         {
             ((TextMesh) this.timeText.GetComponent(typeof (TextMesh))).text = (string) RuntimeServices.Coerce(
                 UnityRuntimeServices.GetProperty(this.car.GetComponent("PlayerManager"), "raceTime"),
@@ -295,20 +295,23 @@ public class HUD_Main : MonoBehaviour
                 // does nothing.
                 if (Application.loadedLevelName == "RenvevikTestingScene")
                 {
-                    // timeScale carries over between scenes. It is set back to 1 before loading so
-                    // the new scene does not start frozen at 0.
+                    // timeScale and the listener volume carry over between scenes. They are set back
+                    // to 1 before loading so the new scene does not start frozen at 0 or silent.
                     Time.timeScale = 1f;
+                    AudioListener.volume = 1f;
                     Application.LoadLevel("ReloadVehicle1");
                 }
                 else if (Application.loadedLevelName == "Vehicle2Scene")
                 {
                     Time.timeScale = 1f;
+                    AudioListener.volume = 1f;
                     Application.LoadLevel("ReloadVehicle2");
                 }
             }
             else if (Input.GetAxis("PadHorizontal") > 0)
             {
                 Time.timeScale = 1f;
+                AudioListener.volume = 1f;
                 Application.LoadLevel("MainMenu");
             }
             else if (Input.GetAxis("PadHorizontal") < 0)
@@ -554,8 +557,11 @@ public class HUD_Main : MonoBehaviour
                  this.startBlinking)
         {
             // Clearing the flag first lets the blink chain start and stops this branch from
-            // starting a second chain on later frames.
+            // starting a second chain on later frames. A call still pending from a stopped chain
+            // is cancelled, so only the new chain runs.
             this.startBlinking = false;
+            this.CancelInvoke("BlinkRed");
+            this.CancelInvoke("BlinkWhite");
             this.Invoke("BlinkRed", 0.0f);
         }
         else if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", speed,
