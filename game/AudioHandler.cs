@@ -15,21 +15,21 @@ public class AudioHandler : MonoBehaviour
         // Sources are taken by position, so this GameObject needs at least 14 AudioSources in
         // exactly this order. Fewer throws IndexOutOfRangeException, and a reordered list routes
         // clips to the wrong channel.
-        Component[] sources = this.gameObject.GetComponents<AudioSource>();
-        this.musicSource = (AudioSource)sources[0];
-        this.engineSource = (AudioSource)sources[1];
-        this.impactSource = (AudioSource)sources[2];
-        this.tireSource1 = (AudioSource)sources[3];
-        this.tireSource2 = (AudioSource)sources[4];
-        this.cheerSource = (AudioSource)sources[5];
-        this.boostSource = (AudioSource)sources[6];
-        this.brakeSource = (AudioSource)sources[7];
-        this.gearShiftSource = (AudioSource)sources[8];
-        this.exoKitSource = (AudioSource)sources[9];
-        this.mach1Source = (AudioSource)sources[10];
-        this.windRushSource = (AudioSource)sources[11];
-        this.scrapeSource = (AudioSource)sources[12];
-        this.raceEndSource = (AudioSource)sources[13];
+        AudioSource[] sources = this.gameObject.GetComponents<AudioSource>();
+        this.musicSource = sources[0];
+        this.engineSource = sources[1];
+        this.impactSource = sources[2];
+        this.tireSource1 = sources[3];
+        this.tireSource2 = sources[4];
+        this.cheerSource = sources[5];
+        this.boostSource = sources[6];
+        this.brakeSource = sources[7];
+        this.gearShiftSource = sources[8];
+        this.exoKitSource = sources[9];
+        this.mach1Source = sources[10];
+        this.windRushSource = sources[11];
+        this.scrapeSource = sources[12];
+        this.raceEndSource = sources[13];
         this.musicLoop = false;
         this.musicSource.bypassEffects = true;
         // music needs at least one clip.
@@ -74,7 +74,7 @@ public class AudioHandler : MonoBehaviour
         // Eight equal rev bands from rest to maxBoost; speeds past maxBoost stay in band 7. Only a
         // band whose flag is still true starts its loop, so each band change plays once.
         float speed = this.transform.parent.GetComponent<CarScript>().speed;
-        int band = Mathf.Clamp((int)(speed / Convert.ToSingle(this.maxBoostedSpeed) * 8), 0, 7);
+        int band = Mathf.Clamp((int)(speed / this.maxBoostedSpeed * 8), 0, 7);
         if (band == 0 && this.rPM0) { this.RPM0(); }
         else if (band == 1 && this.rPM1) { this.RPM1(); }
         else if (band == 2 && this.rPM2) { this.RPM2(); }
@@ -222,7 +222,7 @@ public class AudioHandler : MonoBehaviour
 
     public GameObject hud;
     private float volumeMultiplier = 1f;
-    private object maxBoostedSpeed;
+    private float maxBoostedSpeed;
     internal float musicVolume;
     public float musicVolumeActual = 1f;
     public float engineVolume = 0.4f;

@@ -9,7 +9,7 @@ public class Cave_ReverbZone : MonoBehaviour
 {
     public GameObject source;
     bool inCave;
-    object defaultVolume;
+    float defaultVolume;
     
     // get the current audio sound track volume
     public virtual void Start()

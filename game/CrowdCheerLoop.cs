@@ -5,8 +5,8 @@ using UnityEngine;
 public class CrowdCheerLoop : MonoBehaviour
 {
     public GameObject vehicle;
-    private object vehicleSpeed;
-    private object mach1Speed;
+    private float vehicleSpeed;
+    private int mach1Speed;
 
     public virtual void Start()
     {
@@ -19,11 +19,11 @@ public class CrowdCheerLoop : MonoBehaviour
         this.vehicleSpeed = this.vehicle.GetComponent<CarScript>().speed;
         // Mutes only above mach1 speed, so at exactly that speed the crowd stays audible. Mute
         // keeps the clip running, and it comes back mid-loop.
-        if (Convert.ToSingle(this.vehicleSpeed) > Convert.ToSingle(this.mach1Speed)) {
-            ((AudioSource)this.transform.GetComponent<AudioSource>()).mute = true;
+        if (this.vehicleSpeed > this.mach1Speed) {
+            this.transform.GetComponent<AudioSource>().mute = true;
         }
         else {
-            ((AudioSource)this.transform.GetComponent<AudioSource>()).mute = false;
+            this.transform.GetComponent<AudioSource>().mute = false;
         }
     }
 

@@ -8,8 +8,8 @@ using UnityEngine;
 public class HUD_Cam : MonoBehaviour
 {
     public GameObject car;
-    private object maxBoostedSpeed;
-    private object mach1;
+    private float maxBoostedSpeed;
+    private int mach1;
 
     public virtual void Start()
     {
@@ -19,22 +19,22 @@ public class HUD_Cam : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        object vehicleSpeed = this.car.GetComponent<CarScript>().speed;
+        float vehicleSpeed = this.car.GetComponent<CarScript>().speed;
         // Below mach1, aberration follows speed across baseAccelerated to mach1, mapped onto 0 to
         // 12, while blur eases away.
-        if (Convert.ToSingle(vehicleSpeed) < Convert.ToSingle(this.mach1)) {
-            this.transform.GetComponent<Vignetting>().chromaticAberration = MathS.SuperLerp(0, 12, Convert.ToSingle(this.car.GetComponent<CarScript>().baseAccelerated), Convert.ToSingle(this.mach1), Convert.ToSingle(vehicleSpeed));
+        if (vehicleSpeed < this.mach1) {
+            this.transform.GetComponent<Vignetting>().chromaticAberration = MathS.SuperLerp(0, 12, this.car.GetComponent<CarScript>().baseAccelerated, this.mach1, vehicleSpeed);
             // In FixedUpdate deltaTime is the fixed step. At 0.02 s, t is 0.16, so each step
             // closes 16% of the gap.
-            this.transform.GetComponent<Vignetting>().blur = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blur, 0, UnityEngine.Time.deltaTime * 8);
-            this.transform.GetComponent<Vignetting>().blurSpread = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blurSpread, 0, UnityEngine.Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blur = Mathf.Lerp(this.transform.GetComponent<Vignetting>().blur, 0, Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blurSpread = Mathf.Lerp(this.transform.GetComponent<Vignetting>().blurSpread, 0, Time.deltaTime * 8);
         }
         else {
             // At or above mach1, aberration fades out while blur eases toward 0.75 and spread
             // toward 2.
-            this.transform.GetComponent<Vignetting>().chromaticAberration = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().chromaticAberration, 0, UnityEngine.Time.deltaTime * 8);
-            this.transform.GetComponent<Vignetting>().blur = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blur, 0.75f, UnityEngine.Time.deltaTime * 8);
-            this.transform.GetComponent<Vignetting>().blurSpread = (float)UnityEngine.Mathf.Lerp(this.transform.GetComponent<Vignetting>().blurSpread, 2, UnityEngine.Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().chromaticAberration = Mathf.Lerp(this.transform.GetComponent<Vignetting>().chromaticAberration, 0, Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blur = Mathf.Lerp(this.transform.GetComponent<Vignetting>().blur, 0.75f, Time.deltaTime * 8);
+            this.transform.GetComponent<Vignetting>().blurSpread = Mathf.Lerp(this.transform.GetComponent<Vignetting>().blurSpread, 2, Time.deltaTime * 8);
         }
     }
 

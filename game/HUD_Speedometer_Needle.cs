@@ -5,7 +5,7 @@ using UnityEngine;
 public class HUD_Speedometer_Needle : MonoBehaviour
 {
     public GameObject car;
-    private object maxBoostedSpeed;
+    private float maxBoostedSpeed;
 
     public virtual void Start()
     {
@@ -17,10 +17,10 @@ public class HUD_Speedometer_Needle : MonoBehaviour
     {
         // A zero maxBoost makes the ratio infinite or NaN. LerpAngle clamps t to 0..1, so speeds
         // past maxBoost pin the needle at 337.5, and half of maxBoost gives 270.
-        object speedRatio = Convert.ToSingle(car.GetComponent<CarScript>().speed) / Convert.ToSingle(this.maxBoostedSpeed);
+        float speedRatio = car.GetComponent<CarScript>().speed / this.maxBoostedSpeed;
 
         // lerp to 337.5 as a maximum rotation - 202.5
-        float rotation = UnityEngine.Mathf.LerpAngle(202.5f, 337.5f, (float)speedRatio);
+        float rotation = Mathf.LerpAngle(202.5f, 337.5f, speedRatio);
 
         // localEulerAngles returns a copy, so z is changed on it and then written back.
         Vector3 ea = this.transform.localEulerAngles; 
