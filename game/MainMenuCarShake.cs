@@ -9,9 +9,8 @@ public class MainMenuCarShake : UnityEngine.MonoBehaviour
 	public virtual void Update()
 	{
 		// Y bobs between height and height + 0.025, so 0.05 to 0.075 by default.
-		float num =  Mathf.PingPong(Time.time * 6f, 0.025f) + height;
-		Vector3 localPosition =  transform.localPosition;
-		localPosition.y = num;
+		Vector3 localPosition = transform.localPosition;
+		localPosition.y = Mathf.PingPong(Time.time * 6f, 0.025f) + height;
 		transform.localPosition = localPosition;
 	}
 

@@ -22,15 +22,9 @@ public class MainMenuLookAtTarget : UnityEngine.MonoBehaviour
 			// point without landing exactly on it.
 			transform.position = Vector3.Lerp(transform.position, pos1.position, Time.deltaTime * 4);
 		}
-		else
+		else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(cam.GetComponent("MainMenuCam"), "toggleCamTarget"), true))
 		{
-			object left =  UnityRuntimeServices.GetProperty(cam.GetComponent("MainMenuCam"), "toggleCamTarget");
-			object right =  true;
-			bool compareResult =  RuntimeServices.EqualityOperator(left, right);
-			if (compareResult)
-			{
-				transform.position = Vector3.Lerp(transform.position, pos2.position, Time.deltaTime * 4);
-			}
+			transform.position = Vector3.Lerp(transform.position, pos2.position, Time.deltaTime * 4);
 		}
 	}
 }

@@ -40,8 +40,7 @@ public class MainMenuSlates : UnityEngine.MonoBehaviour
 		Color color =  new Color(0.5f, 0.5f, 0.5f, alphaValue);
 		// This tints the shared material asset, so every renderer using that material changes too.
 		menuLayer1.renderer.sharedMaterial.SetColor("_TintColor", color);
-		bool compareResult =  slate1Lerp == true;
-		if (compareResult)
+		if (slate1Lerp)
 		{
 			alphaValue =  Mathf.Lerp(alphaValue, 0.0f, Time.deltaTime * 2);
 			// Lerp never reaches zero, so the threshold snaps alpha to 0 and then starts the slate
@@ -53,8 +52,7 @@ public class MainMenuSlates : UnityEngine.MonoBehaviour
 				Slate2();
 			}
 		}
-		bool compareResult2 =  slate2Lerp == true;
-		if (compareResult2)
+		if (slate2Lerp)
 		{
 			// Alpha starts at 0 here, so slate 2 fades in on the same layer.
 			menuLayer1.renderer.sharedMaterial = slate2Material;
@@ -67,8 +65,7 @@ public class MainMenuSlates : UnityEngine.MonoBehaviour
 				FadeOut();
 			}
 		}
-		bool compareResult3 =  finalLerp == true;
-		if (compareResult3)
+		if (finalLerp)
 		{
 			// bloomOut is static and is only ever set to true.
 			bloomOut = true;

@@ -12,7 +12,7 @@ public class ObstacleTextureBlend : UnityEngine.MonoBehaviour
 
 	public float visibleDistance;
 
-	private object dist;
+	private float dist;
 
 	private bool toBePlaying;
 
@@ -27,16 +27,15 @@ public class ObstacleTextureBlend : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool lhs =  (toBePlaying == true);
-		if (lhs)
+		if (toBePlaying)
 		{
 			toBePlaying = false;
 		}
-		object obj2 =  UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "speed");
-		RuntimeServices.SetProperty(transform.GetComponent("AudioSource"), "volume", MathS.SuperLerp(0f, 0.85f, 650, 800, RuntimeServices.UnboxSingle(obj2)));
+		object speed = UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "speed");
+		RuntimeServices.SetProperty(transform.GetComponent("AudioSource"), "volume", MathS.SuperLerp(0f, 0.85f, 650, 800, RuntimeServices.UnboxSingle(speed)));
 		// The sound is muted above mach1Speed, while HUD_Main.go is false, while the obstacle is
 		// hidden, or once the race has ended.
-		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", obj2, mach1Speed)) || HUD_Main.go == false || renderer.enabled == false || RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("PlayerManager"), "endOfRace"), true))
+		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", speed, mach1Speed)) || HUD_Main.go == false || renderer.enabled == false || RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("PlayerManager"), "endOfRace"), true))
 		{
 			RuntimeServices.SetProperty(transform.GetComponent("AudioSource"), "mute", true);
 		}
@@ -44,32 +43,29 @@ public class ObstacleTextureBlend : UnityEngine.MonoBehaviour
 		{
 			RuntimeServices.SetProperty(transform.GetComponent("AudioSource"), "mute", false);
 		}
-		object measureTo =  Vector3.Distance(transform.position, car.position);
-		dist = measureTo;
+		dist = Vector3.Distance(transform.position, car.position);
 		// The ratio uses the unclamped distance: 48/24 gives 2 when near, and 48/96 gives 0.5 when
 		// far.
-		object lhs2 =  RuntimeServices.InvokeBinaryOperator("op_Division", visibleDistance, dist);
-		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", dist, visibleDistance)))
+		float distanceRatio = visibleDistance / dist;
+		if (dist < visibleDistance)
 		{
 			// Clamping dist to visibleDistance makes the stop check below fail while in range.
 			dist = visibleDistance;
-			bool compareResult = (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(transform.GetComponent("AudioSource"), "isPlaying"), false));
-			if (compareResult)
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(transform.GetComponent("AudioSource"), "isPlaying"), false))
 			{
 				// The flyby plays only when nothing is already playing, so it does not stack each
 				// frame.
 				UnityRuntimeServices.Invoke(transform.GetComponent("AudioSource"), "PlayOneShot", new object[] { flyby }, typeof(MonoBehaviour));
 			}
 		}
-		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", dist, visibleDistance)))
+		if (dist > visibleDistance)
 		{
 			UnityRuntimeServices.Invoke(transform.GetComponent("AudioSource"), "Stop", new object[0], typeof(MonoBehaviour));
 		}
 		// A ratio of 0.5 means 96 units away, and a ratio of 1 means 48 units away.
-		float num =  MathS.SuperLerp(0.0f, 1.0f, 0.5f, 1.0f, RuntimeServices.UnboxSingle(lhs2));
+		float blend = MathS.SuperLerp(0.0f, 1.0f, 0.5f, 1.0f, distanceRatio);
 		// Renderer.material gives this obstacle its own copy, so the blend stays per obstacle.
-		Material material =  renderer.material;
-		material.SetFloat("_Blend", num);
+		renderer.material.SetFloat("_Blend", blend);
 	}
 
 	public ObstacleTextureBlend()

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -30,16 +29,13 @@ public class ReverseWall : UnityEngine.MonoBehaviour
 
 	public virtual void Update()
 	{
-		object left =  behindWall;
-		object right =  true;
-		bool compareResult =  RuntimeServices.EqualityOperator(left, right);
-		if (compareResult)
+		if (behindWall)
 		{
 			// The wall stops blocking while the player is inside the trigger and blocks again once
 			// they leave.
 			wall.collider.enabled = false;
 		}
-		if (!compareResult)
+		if (!behindWall)
 		{
 			wall.collider.enabled = true;
 		}
