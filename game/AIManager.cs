@@ -84,7 +84,7 @@ public class AIManager : InputManager {
                 AIspeedTarget = -1f;                
                 break;
             case 2:
-                AIspeedTarget =  -0.33333334f;                  
+                AIspeedTarget = -1f / 3f;                  
                 break;
             case 1:
                 AIspeedTarget = -1f;                  

@@ -339,7 +339,7 @@ public class CarScript : MonoBehaviour {
 	void Update (){
 
         // Any InputManager works here, player or AIManager.
-        InputManager im = gameObject.GetComponent("InputManager") as InputManager;
+        InputManager im = gameObject.GetComponent<InputManager>();
         horizontalAxis = im.horizontalAxis;
        //Consts for which the speed lerps into place in varying speeds
 		float speedAutoAccel = 0.75f;
@@ -406,8 +406,8 @@ public class CarScript : MonoBehaviour {
                 // Quarter time for 0.25 s of real-world time as the charge effect plays;
                 // fixedDeltaTime is scaled too so physics steps match. NormalSpeed multiplies both
                 // back by 4.
-                Time.timeScale = Time.timeScale /= 4;
-                Time.fixedDeltaTime = Time.fixedDeltaTime /= 4;
+                Time.timeScale /= 4;
+                Time.fixedDeltaTime /= 4;
                 chargeUp.playbackSpeed = 6;
                 chargeUp.Play();
                 Invoke("NormalSpeed", 0.25f);
@@ -531,8 +531,8 @@ public class CarScript : MonoBehaviour {
 	void NormalSpeed()
 	{
 			timeIsSlowed = false;
-			Time.timeScale = Time.timeScale *= 4;
-			Time.fixedDeltaTime = Time.fixedDeltaTime *= 4;
+			Time.timeScale *= 4;
+			Time.fixedDeltaTime *= 4;
         
 			flameJet1.renderer.enabled = true;
 			flameJet2.renderer.enabled = true;
@@ -567,7 +567,7 @@ public class CarScript : MonoBehaviour {
             {
 
                 ContactPoint contact = collision.contacts[0]; // or you could iterate through all the contact points.
-                Vector3 sidePoint = (contact.point);
+                Vector3 sidePoint = contact.point;
 
                 Vector3 frontL = transform.position - transform.right;
                 Vector3 frontR = transform.position + transform.right;

@@ -2,10 +2,6 @@ using UnityEngine;
 [AddComponentMenu("Scripts/DragTransform")]
 public class DragTransform : MonoBehaviour
 {
-    public DragTransform()
-    {
-    }
-
     protected System.Collections.IEnumerator OnMouseDown()
     {
         Vector3 screenSpace = Camera.main.WorldToScreenPoint(transform.position);

@@ -95,7 +95,7 @@ public class HUD_Main : MonoBehaviour
     {
         if (!this.startBlinking)
         {
-            ((TextMesh) this.speedometerText.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+            this.speedometerText.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
             // This is a delayed Invoke rather than a loop so the flashing spreads across frames.
             // Time.timeScale also affects Invoke delays, so the chain freezes while the game is
             // paused.
@@ -107,7 +107,7 @@ public class HUD_Main : MonoBehaviour
     {
         if (!this.startBlinking)
         {
-            ((TextMesh) this.speedometerText.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.white);
+            this.speedometerText.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.white);
             this.Invoke("BlinkRed", 0.1f);
         }
     }
@@ -194,8 +194,8 @@ public class HUD_Main : MonoBehaviour
         // quad.
         this.pauseMenu.renderer.enabled = false;
         this.pauseMenu.renderer.sharedMaterial = this.pauseMaterial;
-        ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.white);
-        ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.white);
+        this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.white);
+        this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.white);
         this.raceEndPosition.renderer.enabled = false;
         this.raceEndComment.renderer.enabled = false;
         this.raceEndTime.renderer.enabled = false;
@@ -253,13 +253,13 @@ public class HUD_Main : MonoBehaviour
         // the frozen copy is shown, so the display stops even if raceTime keeps counting.
         if (!endOfRace || !this.raceEndCap)
         {
-            ((TextMesh) this.timeText.GetComponent(typeof (TextMesh))).text = (string) RuntimeServices.Coerce(
+            this.timeText.GetComponent<TextMesh>().text = (string) RuntimeServices.Coerce(
                 UnityRuntimeServices.GetProperty(this.car.GetComponent("PlayerManager"), "raceTime"),
                 typeof (string));
         }
         else
         {
-            ((TextMesh) this.timeText.GetComponent(typeof (TextMesh))).text = this.raceTimeEnd;
+            this.timeText.GetComponent<TextMesh>().text = this.raceTimeEnd;
         }
 
         // Pausing is allowed only when time is not already slowed by the car, the game is not
@@ -384,76 +384,76 @@ public class HUD_Main : MonoBehaviour
                     // both back to white, so a new race begins in white.
                     this.racePositionEndString = "4th";
                     this.comment = "Almost! Keep trying!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 4)
                 {
                     this.racePositionEndString = "5th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 5)
                 {
                     this.racePositionEndString = "6th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 6)
                 {
                     this.racePositionEndString = "7th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 7)
                 {
                     this.racePositionEndString = "8th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 8)
                 {
                     this.racePositionEndString = "9th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 9)
                 {
                     this.racePositionEndString = "10th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd == 10)
                 {
                     this.racePositionEndString = "11th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
                 else if (this.racePositionEnd >= 11)
                 {
                     this.racePositionEndString = "12th";
                     this.comment = "Not fast enough!";
-                    ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
-                    ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndPosition.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
+                    this.raceEndComment.GetComponent<TextMesh>().renderer.material.SetColor("_Color", Color.red);
                 }
 
-                ((TextMesh) this.raceEndPosition.GetComponent(typeof (TextMesh))).text = this.racePositionEndString;
+                this.raceEndPosition.GetComponent<TextMesh>().text = this.racePositionEndString;
                 // The time is copied once here. From now on, both the result screen and the main
                 // time display show this frozen value.
                 this.raceTimeEnd = (string) RuntimeServices.Coerce(
                     UnityRuntimeServices.GetProperty(this.car.GetComponent("PlayerManager"), "raceTime"),
                     typeof (string));
-                ((TextMesh) this.raceEndTime.GetComponent(typeof (TextMesh))).text = this.raceTimeEnd;
+                this.raceEndTime.GetComponent<TextMesh>().text = this.raceTimeEnd;
             }
 
-            ((TextMesh) this.raceEndComment.GetComponent(typeof (TextMesh))).text = this.comment;
+            this.raceEndComment.GetComponent<TextMesh>().text = this.comment;
             // These are enabled every frame while the race is over. Nothing hides them again in
             // this script.
             this.raceEndPosition.renderer.enabled = true;
@@ -461,7 +461,7 @@ public class HUD_Main : MonoBehaviour
             this.raceEndTime.renderer.enabled = true;
         }
 
-        ((TextMesh) this.speedometerText.GetComponent(typeof (TextMesh))).text = (string) RuntimeServices.Coerce(
+        this.speedometerText.GetComponent<TextMesh>().text = (string) RuntimeServices.Coerce(
             UnityRuntimeServices.Invoke(speed, "ToString", new object[] {"#"}, typeof (MonoBehaviour)),
             typeof (string));
         // The live position uses the same zero-based mapping. Values outside 0-11 match no branch
@@ -470,66 +470,66 @@ public class HUD_Main : MonoBehaviour
         {
             if (RuntimeServices.EqualityOperator(positionOfPlayer, 0))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "1st";
+                this.positionText.GetComponent<TextMesh>().text = "1st";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 1))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "2nd";
+                this.positionText.GetComponent<TextMesh>().text = "2nd";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 2))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "3rd";
+                this.positionText.GetComponent<TextMesh>().text = "3rd";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 3))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "4th";
+                this.positionText.GetComponent<TextMesh>().text = "4th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 4))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "5th";
+                this.positionText.GetComponent<TextMesh>().text = "5th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 5))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "6th";
+                this.positionText.GetComponent<TextMesh>().text = "6th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 6))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "7th";
+                this.positionText.GetComponent<TextMesh>().text = "7th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 7))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "8th";
+                this.positionText.GetComponent<TextMesh>().text = "8th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 8))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "9th";
+                this.positionText.GetComponent<TextMesh>().text = "9th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 9))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "10th";
+                this.positionText.GetComponent<TextMesh>().text = "10th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 10))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "11th";
+                this.positionText.GetComponent<TextMesh>().text = "11th";
             }
             else if (RuntimeServices.EqualityOperator(positionOfPlayer, 11))
             {
-                ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = "12th";
+                this.positionText.GetComponent<TextMesh>().text = "12th";
             }
         }
         else
         {
-            ((TextMesh) this.positionText.GetComponent(typeof (TextMesh))).text = this.racePositionEndString;
+            this.positionText.GetComponent<TextMesh>().text = this.racePositionEndString;
         }
 
         // Only two laps are labelled. Any other lap count leaves the previous text in place.
         if (RuntimeServices.EqualityOperator(lapsTraveled, 0))
         {
-            ((TextMesh) this.lapText.GetComponent(typeof (TextMesh))).text = "1/2";
+            this.lapText.GetComponent<TextMesh>().text = "1/2";
         }
         else if (RuntimeServices.EqualityOperator(lapsTraveled, 1))
         {
-            ((TextMesh) this.lapText.GetComponent(typeof (TextMesh))).text = "2/2";
+            this.lapText.GetComponent<TextMesh>().text = "2/2";
         }
 
         // Speedometer colour has three bands. Above mach1Speed it is steady red. Between kit2Boost

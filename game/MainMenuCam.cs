@@ -80,16 +80,15 @@ public class MainMenuCam : MonoBehaviour
 		Invoke("StartEngineSound", 10);
 		Invoke("ActivateInput", 15);
 		
-		Component[] AudioSources;
 		SetLocalY(controlAndCreditSlate, -0.5f);
 		// GetComponents returns the AudioSources in the order they sit on this GameObject. Slots 0
 		// to 3 become music, engine 1, engine 2 and effects, so there must be at least four and in
-		// that order, or the casts and indexing fail.
-		AudioSources = gameObject.GetComponents(typeof(AudioSource));
-		musicSource = (AudioSource)AudioSources[0];
-		engine1Source = (AudioSource)AudioSources[1];
-		engine2Source = (AudioSource)AudioSources[2];
-		soundEffectsSource = (AudioSource)AudioSources[3];
+		// that order, or the indexing fails.
+		AudioSource[] audioSources = gameObject.GetComponents<AudioSource>();
+		musicSource = audioSources[0];
+		engine1Source = audioSources[1];
+		engine2Source = audioSources[2];
+		soundEffectsSource = audioSources[3];
 		
 		musicSource.clip = music;
 		musicSource.volume = musicVolume;
@@ -161,11 +160,11 @@ public class MainMenuCam : MonoBehaviour
 		// The lerp only approaches 0.95 and never reaches it. The 0.945 cutoff snaps it there and
 		// ends the fade. At 60 fps each frame closes about 1/60 of the remaining gap.
 		bloomValue = Mathf.Lerp(bloomValue, 0.95f, Time.deltaTime);
-		(gameObject.transform.GetComponent("BloomAndLensFlares") as BloomAndLensFlares).bloomThreshhold = bloomValue;
-		if((gameObject.transform.GetComponent("BloomAndLensFlares") as BloomAndLensFlares).bloomThreshhold > 0.945f)
+		gameObject.transform.GetComponent<BloomAndLensFlares>().bloomThreshhold = bloomValue;
+		if(gameObject.transform.GetComponent<BloomAndLensFlares>().bloomThreshhold > 0.945f)
 		{
 			MainMenuSlates.bloomOut = false;
-			(gameObject.transform.GetComponent("BloomAndLensFlares") as BloomAndLensFlares).bloomThreshhold = 0.95f;
+			gameObject.transform.GetComponent<BloomAndLensFlares>().bloomThreshhold = 0.95f;
 		}	
 	}
 	

@@ -141,7 +141,7 @@ public class PlayerManager : InputManager
 	
 	float minutes
 	{
-		get { return Mathf.Floor((timeAfterGo) / 60); }
+		get { return Mathf.Floor(timeAfterGo / 60); }
 	}
 	float seconds
 	{
