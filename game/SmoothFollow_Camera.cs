@@ -61,10 +61,10 @@ public class SmoothFollow_Camera : MonoBehaviour
 		GetComponent<Camera>().transparencySortMode = transparencySortMode;
 		// These four values are read once. Later changes on the car are not seen, and the
 		// FixedUpdate arithmetic works on these boxed objects.
-		maxBoostedSpeed = UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "maxBoost");
-		mach1 = UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "mach1Speed");
-		baseAccel = UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "baseAccelerated");
-		kit1Boost = UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "kit1Boost");
+		maxBoostedSpeed = UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "maxBoost");
+		mach1 = UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "mach1Speed");
+		baseAccel = UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "baseAccelerated");
+		kit1Boost = UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "kit1Boost");
 	}
 
 	public virtual void FixedUpdate()
@@ -72,23 +72,23 @@ public class SmoothFollow_Camera : MonoBehaviour
 		// The sway range passed in runs from a quarter of lateralMovement up to the full value
 		// (1.25 to 5 with the default of 5), keyed on the car's turnSpeed between minTurnSpeed and
 		// maxTurnSpeed.
-		var lateralOffset = Input.GetAxis("Horizontal") * MathS.SuperLerp(lateralMovement * 0.25f, lateralMovement, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "minTurnSpeed")), RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "maxTurnSpeed")), RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "turnSpeed")));
+		var lateralOffset = Input.GetAxis("Horizontal") * MathS.SuperLerp(lateralMovement * 0.25f, lateralMovement, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "minTurnSpeed")), RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "maxTurnSpeed")), RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "turnSpeed")));
 		// Height returns to its normal value on the ground during play, or whenever play is not
 		// running. It dips toward -3 only when airborne during play. On the ground with play not
 		// running, it is left unchanged.
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "noGround"), false) && HUD_Main.go)
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "noGround"), false) && HUD_Main.go)
 		{
 			heightActual = Mathf.Lerp(heightActual, height, Time.deltaTime * 4);
 		}
 		else
 		{
-			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "noGround"), true) && !HUD_Main.go)
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "noGround"), true) && !HUD_Main.go)
 			{
 				heightActual = Mathf.Lerp(heightActual, height, Time.deltaTime * 4);
 			}
 			else
 			{
-				if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "noGround"), true) && HUD_Main.go)
+				if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "noGround"), true) && HUD_Main.go)
 				{
 					heightActual = Mathf.Lerp(heightActual, -3f, Time.deltaTime * 4);
 				}
@@ -97,7 +97,7 @@ public class SmoothFollow_Camera : MonoBehaviour
 		wantedPosition = target.TransformPoint(0, heightActual, -(distance));
 		transform.position = Vector3.Lerp(transform.position, wantedPosition, damping * Time.deltaTime);
 		// While scraping a wall on either side, the sway target is cut to a quarter.
-		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "scrapeRight"), 0.1f)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "scrapeLeft"), 0.1f)))
+		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "scrapeRight"), 0.1f)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "scrapeLeft"), 0.1f)))
 		{
 			var newX = Mathf.Lerp(target.localPosition.x, lateralOffset * 0.25f, latDampTime * Time.deltaTime);
 			var localPos = target.localPosition;
@@ -122,19 +122,19 @@ public class SmoothFollow_Camera : MonoBehaviour
 		{
 			transform.LookAt(target, target.up);
 		}
-		var currentSpeed = UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "speed");
+		var currentSpeed = UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "speed");
 		// Used below as a Mathf.Lerp factor, which clamps it to 0..1, so speeds beyond maxBoost
 		// act as 1.
 		var speedRatio = RuntimeServices.InvokeBinaryOperator("op_Division", currentSpeed, maxBoostedSpeed);
 		// maxDistance is paired with minSpeed and minDistance with mach1, so the camera closes in
 		// as speed rises.
-		distance = MathS.SuperLerp(maxDistance, minDistance, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "minSpeed")), RuntimeServices.UnboxSingle(mach1), RuntimeServices.UnboxSingle(currentSpeed));
-		var timeIsSlowed = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "timeIsSlowed"));
+		distance = MathS.SuperLerp(maxDistance, minDistance, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "minSpeed")), RuntimeServices.UnboxSingle(mach1), RuntimeServices.UnboxSingle(currentSpeed));
+		var timeIsSlowed = RuntimeServices.UnboxBoolean(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "timeIsSlowed"));
 		// Speed equal to baseAccel takes this branch. Anything above it uses the full maxFov of
 		// 120.
 		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", currentSpeed, baseAccel)))
 		{
-			standardFov = MathS.SuperLerp(minFov, maxFov, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "minSpeed")), RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(currentSpeed));
+			standardFov = MathS.SuperLerp(minFov, maxFov, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "minSpeed")), RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(currentSpeed));
 		}
 		else
 		{
@@ -149,35 +149,35 @@ public class SmoothFollow_Camera : MonoBehaviour
 		if (timeIsSlowed)
 		{
 			GetComponent<Camera>().fieldOfView = overtimedFov;
-			RuntimeServices.SetProperty(transform.GetComponent("DepthOfFieldScatter"), "enabled", true);
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("DepthOfFieldScatter"), "enabled", true);
 		}
 		else
 		{
 			GetComponent<Camera>().fieldOfView = standardFov;
-			RuntimeServices.SetProperty(transform.GetComponent("DepthOfFieldScatter"), "enabled", false);
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("DepthOfFieldScatter"), "enabled", false);
 		}
 		// Boost shake below mach1 applies only while the Trigger axis is negative.
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "isBoosting"), true) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", currentSpeed, mach1)) && !(Input.GetAxis("Trigger") >= 0))
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "isBoosting"), true) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", currentSpeed, mach1)) && !(Input.GetAxis("Trigger") >= 0))
 		{
 			Shake.shakeInt = 20f;
 		}
 		else
 		{
 			// Without boosting, the shake still fires in the last 100 units of speed below mach1.
-			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "isBoosting"), false) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", currentSpeed, RuntimeServices.InvokeBinaryOperator("op_Subtraction", mach1, 100))) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", currentSpeed, mach1)))
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "isBoosting"), false) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", currentSpeed, RuntimeServices.InvokeBinaryOperator("op_Subtraction", mach1, 100))) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", currentSpeed, mach1)))
 			{
 				Shake.shakeInt = 20f;
 			}
 		}
 		// isAirborne latches take-off, so the landing shake of 50 is set once per landing, not
 		// every grounded step.
-		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "noGround"), true) && !isAirborne)
+		if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "noGround"), true) && !isAirborne)
 		{
 			isAirborne = true;
 		}
 		else
 		{
-			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "noGround"), false) && isAirborne)
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "noGround"), false) && isAirborne)
 			{
 				isAirborne = false;
 				Shake.shakeInt = 50f;
@@ -187,33 +187,33 @@ public class SmoothFollow_Camera : MonoBehaviour
 		// is strict.
 		if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", currentSpeed, mach1)))
 		{
-			RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "enabled", true);
-			RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "lensflareThreshhold", 0);
-			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "isBoosting"), true) && !timeIsSlowed)
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "enabled", true);
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "lensflareThreshhold", 0);
+			if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "isBoosting"), true) && !timeIsSlowed)
 			{
-				RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "rampOffsetB", 0.2f);
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "rampOffsetB", 0.2f);
 			}
 			else
 			{
-				RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "rampOffsetB", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("DesaturateEffect"), "rampOffsetB")), 0, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "rampOffsetB", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("DesaturateEffect"), "rampOffsetB")), 0, Time.deltaTime * 8));
 			}
 			if (timeIsSlowed)
 			{
-				RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "lensflareIntensity", 2);
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "lensflareIntensity", 2);
 			}
 			else
 			{
-				RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "lensflareIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("BloomAndLensFlares"), "lensflareIntensity")), 0, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "lensflareIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "lensflareIntensity")), 0, Time.deltaTime * 8));
 			}
 			// Example: a speedRatio of 0.5 gives 1 + (-1.5 × 0.5) = 0.25. Full maxBoost speed
 			// gives -0.5.
-			RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "desaturateAmount", Mathf.Lerp(1f, -0.5f, RuntimeServices.UnboxSingle(speedRatio)));
-			RuntimeServices.SetProperty(transform.GetComponent("Vignetting"), "enabled", true);
-			RuntimeServices.SetProperty(transform.GetComponent("Vignetting"), "intensity", MathS.SuperLerp(0, 5f, RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", baseAccel, 25)), RuntimeServices.UnboxSingle(currentSpeed)));
-			RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "bloomIntensity", MathS.SuperLerp(0, 1f, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(car.GetComponent("CarScript"), "minSpeed")), RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(currentSpeed)));
-			RuntimeServices.SetProperty(transform.GetComponent("RadialBlur"), "enabled", true);
-			RuntimeServices.SetProperty(transform.GetComponent("RadialBlur"), "blurStrength", MathS.SuperLerp(0, 3.5f, RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", kit1Boost, 40)), RuntimeServices.UnboxSingle(currentSpeed)));
-			RuntimeServices.SetProperty(transform.GetComponent("RadialBlur"), "blurWidth", MathS.SuperLerp(0, 0.85f, RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", kit1Boost, 40)), RuntimeServices.UnboxSingle(currentSpeed)));
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "desaturateAmount", Mathf.Lerp(1f, -0.5f, RuntimeServices.UnboxSingle(speedRatio)));
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("Vignetting"), "enabled", true);
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("Vignetting"), "intensity", MathS.SuperLerp(0, 5f, RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", baseAccel, 25)), RuntimeServices.UnboxSingle(currentSpeed)));
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "bloomIntensity", MathS.SuperLerp(0, 1f, RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)car).GetComponent("CarScript"), "minSpeed")), RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(currentSpeed)));
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("RadialBlur"), "enabled", true);
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("RadialBlur"), "blurStrength", MathS.SuperLerp(0, 3.5f, RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", kit1Boost, 40)), RuntimeServices.UnboxSingle(currentSpeed)));
+			RuntimeServices.SetProperty(((Component)transform).GetComponent("RadialBlur"), "blurWidth", MathS.SuperLerp(0, 0.85f, RuntimeServices.UnboxSingle(baseAccel), RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Subtraction", kit1Boost, 40)), RuntimeServices.UnboxSingle(currentSpeed)));
 		}
 		else
 		{
@@ -221,32 +221,32 @@ public class SmoothFollow_Camera : MonoBehaviour
 			// Above that, the effects fade back.
 			if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", currentSpeed, mach1)) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", currentSpeed, RuntimeServices.InvokeBinaryOperator("op_Addition", mach1, 10))))
 			{
-				RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "bloomIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("BloomAndLensFlares"), "bloomIntensity")), 100, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "bloomIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "bloomIntensity")), 100, Time.deltaTime * 8));
 			}
 			else
 			{
-				RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "rampOffsetB", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("DesaturateEffect"), "rampOffsetB")), 0, Time.deltaTime * 8));
-				RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "desaturateAmount", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("DesaturateEffect"), "desaturateAmount")), 0, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "rampOffsetB", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("DesaturateEffect"), "rampOffsetB")), 0, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "desaturateAmount", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("DesaturateEffect"), "desaturateAmount")), 0, Time.deltaTime * 8));
 				// A negative amount left by the mapping above also switches the effect off here
 				// at once.
-				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(transform.GetComponent("DesaturateEffect"), "desaturateAmount"), 0)))
+				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("DesaturateEffect"), "desaturateAmount"), 0)))
 				{
-					RuntimeServices.SetProperty(transform.GetComponent("DesaturateEffect"), "enabled", false);
+					RuntimeServices.SetProperty(((Component)transform).GetComponent("DesaturateEffect"), "enabled", false);
 				}
-				RuntimeServices.SetProperty(transform.GetComponent("Vignetting"), "intensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("Vignetting"), "intensity")), 0, Time.deltaTime * 8));
-				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(transform.GetComponent("Vignetting"), "intensity"), 0)))
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("Vignetting"), "intensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("Vignetting"), "intensity")), 0, Time.deltaTime * 8));
+				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("Vignetting"), "intensity"), 0)))
 				{
-					RuntimeServices.SetProperty(transform.GetComponent("Vignetting"), "enabled", false);
+					RuntimeServices.SetProperty(((Component)transform).GetComponent("Vignetting"), "enabled", false);
 				}
-				RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "bloomIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("BloomAndLensFlares"), "bloomIntensity")), 1, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "bloomIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "bloomIntensity")), 1, Time.deltaTime * 8));
 				// Lens flare settles back at 2, not 0, once past the window.
-				RuntimeServices.SetProperty(transform.GetComponent("BloomAndLensFlares"), "lensflareIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("BloomAndLensFlares"), "lensflareIntensity")), 2f, Time.deltaTime * 8));
-				RuntimeServices.SetProperty(transform.GetComponent("RadialBlur"), "blurStrength", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("RadialBlur"), "blurStrength")), 0, Time.deltaTime * 8));
-				RuntimeServices.SetProperty(transform.GetComponent("RadialBlur"), "blurWidth", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(transform.GetComponent("RadialBlur"), "blurWidth")), 0, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "lensflareIntensity", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("BloomAndLensFlares"), "lensflareIntensity")), 2f, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("RadialBlur"), "blurStrength", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("RadialBlur"), "blurStrength")), 0, Time.deltaTime * 8));
+				RuntimeServices.SetProperty(((Component)transform).GetComponent("RadialBlur"), "blurWidth", Mathf.Lerp(RuntimeServices.UnboxSingle(UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("RadialBlur"), "blurWidth")), 0, Time.deltaTime * 8));
 				// The blur is switched off as soon as either strength or width reaches zero.
-				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(transform.GetComponent("RadialBlur"), "blurStrength"), 0)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(transform.GetComponent("RadialBlur"), "blurWidth"), 0)))
+				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("RadialBlur"), "blurStrength"), 0)) || RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThanOrEqual", UnityRuntimeServices.GetProperty(((Component)transform).GetComponent("RadialBlur"), "blurWidth"), 0)))
 				{
-					RuntimeServices.SetProperty(transform.GetComponent("RadialBlur"), "enabled", false);
+					RuntimeServices.SetProperty(((Component)transform).GetComponent("RadialBlur"), "enabled", false);
 				}
 			}
 		}
