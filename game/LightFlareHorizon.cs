@@ -19,8 +19,7 @@ public class LightFlareHorizon : MonoBehaviour
 		transform.position = target.TransformPoint( lateralOffset, heightOffset, depthOffset );
 		Vector3 targetPos = cam.position - transform.position;
 		// Points the flare at the camera.
-		Quaternion rotation = UnityEngine.Quaternion.LookRotation(targetPos);
-		this.transform.rotation = rotation;
+		this.transform.rotation = Quaternion.LookRotation(targetPos);
     }
 
     public virtual void Main()
